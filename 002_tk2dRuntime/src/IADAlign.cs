@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class IADAlign : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+    void Update()
+    {
+    }
+}

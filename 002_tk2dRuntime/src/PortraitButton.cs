@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class PortraitButton : UIButton 
+{
+	// Use this for initialization
+	public override void Start () 
+    {
+        base.Start();
+	}
+	
+	// Update is called once per frame
+	public override void Update () 
+    {
+        base.Update();
+	}
+}

@@ -1,0 +1,159 @@
+using System;
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class TutorialBox : MonoBehaviour
+{
+	private void Start()
+	{
+		if (!UIStuff.Pause)
+		{
+			this.m_bIPausedTheGame = true;
+		}
+		UIStuff.Pause = true;
+		this.Text = this.transform.FindChild("Description").GetComponent<TextMesh>();
+		this.BG = this.transform.FindChild("BG").GetComponent<tk2dSprite>();
+		this.Exit = this.transform.FindChild("Exit").GetComponent<UIButton>();
+		this.Exit.OnExecute += this.OnExit;
+		base.GetComponent<Swipe>().OnOutTransition += this.Done;
+		if (Application.isPlaying)
+		{
+			float period = base.GetComponent<SwipeScale>().Period;
+			foreach (tk2dSprite tk2dSprite in base.GetComponentsInChildren<tk2dSprite>())
+			{
+				tk2dSprite.color = new Color(1f, 1f, 1f, 0f);
+			}
+			foreach (TextMesh textMesh in base.GetComponentsInChildren<TextMesh>())
+			{
+				textMesh.GetComponent<Renderer>().material.color = new Color(1f, 1f, 1f, 0f);
+			}
+		}
+	}
+
+	private void Done(Swipe s)
+	{
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
+	public void OnExit(GameObject obj)
+	{
+		base.GetComponent<Swipe>().SwipesState = Swipe.SwipeState.OUTGOING;
+	}
+
+	private void OnDestroy()
+	{
+		if (this.m_bIPausedTheGame)
+		{
+			UIStuff.Pause = false;
+		}
+	}
+
+	private void SetHeightWidthStuff()
+	{
+		float num = this.Text.GetComponent<Renderer>().bounds.size.x + 0.8f * base.transform.localScale.x / 8f;
+		float num2 = this.Text.GetComponent<Renderer>().bounds.size.y + 1.3f * base.transform.localScale.y / 8f;
+		if (this.Text.GetComponent<Renderer>().bounds.size.x == 0f)
+		{
+			num = 1E-07f;
+		}
+		if (this.Text.GetComponent<Renderer>().bounds.size.y == 0f)
+		{
+			num2 = 1E-07f;
+		}
+		Vector3 localScale = base.transform.localScale;
+		if (localScale.x == 0f)
+		{
+			localScale.x = 1f;
+		}
+		if (localScale.y == 0f)
+		{
+			localScale.y = 1f;
+		}
+		Vector3 one = Vector3.one;
+		one.x /= localScale.x;
+		one.y /= localScale.y;
+		this.BG.transform.localScale = one;
+		float x = this.BG.GetComponent<MeshRenderer>().bounds.size.x;
+		float y = this.BG.GetComponent<MeshRenderer>().bounds.size.y;
+		if (x == 0f)
+		{
+			x = 1f;
+		}
+		if (y == 0f)
+		{
+			y = 1f;
+		}
+		float num3 = num / x;
+		num3 /= localScale.x;
+		float num4 = num2 / y;
+		num4 /= localScale.y;
+		Vector3 localScale2 = this.BG.transform.localScale;
+		localScale2.x = num3;
+		localScale2.y = num4;
+		this.BG.transform.localScale = localScale2;
+		if (this.previousScale != base.transform.localScale || this.previousPosition != base.transform.position)
+		{
+			this.previousPosition = base.transform.position;
+			this.previousScale = base.transform.localScale;
+			Vector3 max = this.BG.GetComponent<MeshRenderer>().bounds.max;
+			max.y = this.BG.GetComponent<MeshRenderer>().bounds.min.y - this.Exit.GetComponent<MeshRenderer>().bounds.size.y / 2f;
+			max.z -= 0.01f;
+			this.Exit.transform.position = max;
+			if (!this.ShowCross)
+			{
+				this.Exit.gameObject.active = false;
+			}
+			else
+			{
+				float x2 = base.transform.localScale.x;
+				if (x2 != 0f)
+				{
+					this.Exit.gameObject.active = true;
+					Vector3 localPosition = this.Exit.transform.localPosition;
+					localPosition.x = this.BG.GetComponent<MeshRenderer>().bounds.size.x / x2 / 2f * 0.95f;
+					localPosition.y = this.BG.GetComponent<MeshRenderer>().bounds.size.y / 2f / x2 * 0.95f;
+					localPosition.z = -5f;
+					this.Exit.transform.localPosition = localPosition;
+				}
+				else
+				{
+					this.Exit.gameObject.active = false;
+				}
+			}
+		}
+	}
+
+	private void Update()
+	{
+		this.Text.text = this.TextContents;
+		this.SetHeightWidthStuff();
+		if (Application.isPlaying)
+		{
+			float period = base.GetComponent<SwipeScale>().Period;
+			foreach (tk2dSprite tk2dSprite in base.GetComponentsInChildren<tk2dSprite>())
+			{
+				tk2dSprite.color = new Color(1f, 1f, 1f, period);
+			}
+			foreach (TextMesh textMesh in base.GetComponentsInChildren<TextMesh>())
+			{
+				textMesh.GetComponent<Renderer>().material.color = new Color(1f, 1f, 1f, period);
+			}
+		}
+	}
+
+	public string TextContents;
+
+	public bool ShowCross = true;
+
+	private TextMesh Text;
+
+	private tk2dSprite BG;
+
+	private UIButton Exit;
+
+	private bool m_bIPausedTheGame;
+
+	private Vector3 previousScale = Vector3.one * float.MaxValue;
+
+	private Vector3 previousPosition = Vector3.one * float.MaxValue;
+}
