@@ -70,7 +70,7 @@ public static class GoalManager
                     if (PlayerPrefs.GetInt("MinersalsSaved") >= 2000 && !GoalManager.GetGoal(ID).Completed)
                     {
                         GoalManager.AccomplishGoal(ID);
-                        PlayerPrefs.SetInt("MineralsSaved", 0);
+                        PlayerPrefs.SetInt("MinersalsSaved", 0);
                     }
                 }
                 else if (ID == GoalManager.Destroy30MeteorsWhileInBulletTime)
@@ -112,6 +112,10 @@ public static class GoalManager
     public static bool GoalCompleted(int id)
     {
         return GetGoal(id).Completed;
+    }
+    public static Goal GetGoal(GOAL_ENUM id)
+    {
+        return GetGoal((int)id);
     }
     public static Goal GetGoal(int id)
     {

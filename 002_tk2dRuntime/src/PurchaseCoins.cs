@@ -23,6 +23,7 @@ public class PurchaseCoins : MonoBehaviour
         Buy100Points.GetComponent<UIButton>().OnExecute += BuyOne;
         Buy1000Points.GetComponent<UIButton>().OnExecute += BuyTwo;
         Buy10000Points.GetComponent<UIButton>().OnExecute += BuyThree;
+        PurchaseSetup();
     }
     void OnOut(Swipe s)
     {
@@ -71,7 +72,7 @@ public class PurchaseCoins : MonoBehaviour
                 minerals += 30000;
                 break;
             case "meteormania.doublerpaid":
-                PlayerPrefs.SetInt("meteormania.doublerpaid", 1);
+                PlayerPrefs.SetInt("Doubler", 1);
                 break;
             case "IADDisabled":
                 PlayerPrefs.SetInt(StaticGameVariables.IAdSave, 1);
@@ -81,23 +82,35 @@ public class PurchaseCoins : MonoBehaviour
         PlayerPrefs.SetInt("Minerals", minerals);
     }
     void PurchaseSetup()
-    {}
+    {
+        // Static handlers: taken off first, so a window opened again does not answer twice.
+        Billing.PurchaseSucceeded -= OnPurchase;
+        Billing.PurchaseSucceeded += OnPurchase;
+        Billing.PurchaseFailed -= OnFail;
+        Billing.PurchaseFailed += OnFail;
+        Billing.PurchaseCancelled -= OnCancel;
+        Billing.PurchaseCancelled += OnCancel;
+    }
     void BuyDouble(GameObject Sender)
     {
         Blocker.active = true;        
+        Billing.Purchase(PurchaseConsts.Doubler);
     }
 
     void BuyOne(GameObject _Sender)
     {
         Blocker.active = true;        
+        Billing.Purchase(PurchaseConsts.FirstTierBuy);
     }
     void BuyTwo(GameObject _Sender)
     {
         Blocker.active = true;        
+        Billing.Purchase(PurchaseConsts.SecondTierBuy);
     }
     void BuyThree(GameObject _Sender)
     {
         Blocker.active = true;        
+        Billing.Purchase(PurchaseConsts.ThirdTierBuy);
     }
     void OnQuit(GameObject _Sender)
     {

@@ -45,7 +45,7 @@ public class ResultScreen : ScreenSync {
 				}
 			}
 		}
-		if(PlayerPrefs.GetInt("PointDoubler") > 0)
+		if(PlayerPrefs.GetInt("Doubler") <= 0)
 		{
 			Total.text = ((int)GameUIControlCenter.ManualTime + Scoreboard.CurrentScore + MeteorHitStreak.MaxHitCount).ToString();
 		}

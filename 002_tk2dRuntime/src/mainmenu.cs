@@ -19,6 +19,7 @@ public class mainmenu : MonoBehaviour {
 		transform.FindChild("QuitGame").GetComponent<UIButton>().OnExecute += new UIButton.Execute(QuitGame);
 	
 		TwitterButton = transform.FindChild("Twitter");
+		TwitterButton.GetComponent<UIButton>().OnExecute += new UIButton.Execute(Twitter);
 	}
 	void billingSupportedEvent(bool val)
 	{
