@@ -31,10 +31,12 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return o != null; }
 
+        // As Unity: the same object equals itself even once destroyed (so a List can still remove
+        // it); against null, a destroyed object counts as null.
         public override bool Equals(object other)
         {
-            Object o = other as Object;
-            return (o != null || other == null) && this == o;
+            if (other == null) return m_destroyed;
+            return ReferenceEquals(this, other);
         }
 
         public override int GetHashCode() { return m_id; }
