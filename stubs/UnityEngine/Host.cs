@@ -150,12 +150,13 @@ namespace UnityEngine
                 List<GameObject> tree = go.Subtree().ToList();
                 foreach (MonoBehaviour s in tree.SelectMany(g => g.Scripts()).ToList())
                     Farewell(s);
+                // Detached before it is marked: a destroyed object no longer equals itself.
+                go.transform.SetParentRaw(null);
                 foreach (GameObject g in tree)
                 {
                     foreach (Component c in g.m_components) c.m_destroyed = true;
                     g.m_destroyed = true;
                 }
-                go.transform.SetParentRaw(null);
                 s_objects.RemoveAll(g => g.m_destroyed);
                 s_scripts.RemoveAll(s => s.m_destroyed);
             }
