@@ -182,13 +182,13 @@ public static class GoalManager
         
         for (int i = 0; i < GoalManager.AllGoals.Count; i++)
         {
-            if (GoalManager.AllGoals[i].Completed && !AnyGoalThis(i) && curID < 0)
+            if (GoalManager.AllGoals[i].Completed && !AnyGoalThis(GoalManager.AllGoals[i].ID) && curID < 0)
             {
                 GoalManager.AllGoals[i].Completed = false;
                 GoalManager.AllGoals[i].Cleared = false;
                 curID = GoalManager.AllGoals[i].ID;
             }
-            else if (!AnyGoalThis(i))
+            else if (!AnyGoalThis(GoalManager.AllGoals[i].ID))
             {
                 GoalManager.AllGoals[i].Completed = false;
                 GoalManager.AllGoals[i].Cleared = false;
