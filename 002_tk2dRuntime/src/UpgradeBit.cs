@@ -242,7 +242,7 @@ public class UpgradeBit : MonoBehaviour
         
         if((NumCollection == Upgradeable && DescriptionsEnd.ContainsKey(m_Type) == false) || Val < UpgradeStats.CurrentUpgradePrice(UpgradeSave))
         {
-            if(NumCollection != Upgradeable)
+            if(NumCollection != Upgradeable || DescriptionsEnd.ContainsKey(m_Type))
             {
                 UpgradesCost =  UpgradeStats.CurrentUpgradePrice(UpgradeSave);                
             }   
