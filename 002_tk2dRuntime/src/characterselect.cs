@@ -16,7 +16,7 @@ public class characterselect : ScreenSync {
 	}
 	void OnQuit(GameObject _obj)
 	{
-		PreviousScreen.FadeBackIn();
+		if(PreviousScreen != null) PreviousScreen.FadeBackIn();
 		GetComponent<Swipe>().SwipesState = Swipe.SwipeState.OUTGOING;
 		Character.SaveToPlayerPrefs();
 	}
