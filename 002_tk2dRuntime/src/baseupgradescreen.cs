@@ -10,7 +10,8 @@ public class baseupgradescreen : MonoBehaviour {
 	void Start () 
 	{
 		transform.FindChild("Title").FindChild("quit").GetComponent<UIButton>().OnExecute += new UIButton.Execute(OnQuit);
-		
+		foreach(GameObject button in UpgradeButtons)
+			button.GetComponent<UIButton>().OnExecute += new UIButton.Execute(OnUpgradeButtonPress);
 	}
 	void FinishedSwipeOut(Swipe s)
 	{
@@ -18,7 +19,7 @@ public class baseupgradescreen : MonoBehaviour {
 	}
 	void OnQuit(GameObject sender)
 	{
-		PreviousSwipe.SwipesState = Swipe.SwipeState.INCOMING;
+		if(PreviousSwipe != null) PreviousSwipe.SwipesState = Swipe.SwipeState.INCOMING;
 		sender.GetComponent<UIButton>().enabled = false;
 		transform.FindChild("Title").GetComponent<Swipe>().OnOutTransition = new Swipe.TransitionedOut(FinishedSwipeOut);
 		transform.FindChild("Title").GetComponent<Swipe>().SwipesState = Swipe.SwipeState.OUTGOING;
