@@ -31,10 +31,12 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return o != null; }
 
+        // As in Unity, two destroyed objects are equal (both are "null"), so a destroyed object
+        // still finds itself in a list (a parent's children, for one).
         public override bool Equals(object other)
         {
             Object o = other as Object;
-            return (o != null || other == null) && this == o;
+            return ((object)o != null || other == null) && this == o;
         }
 
         public override int GetHashCode() { return m_id; }
