@@ -31,9 +31,10 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
+        // A prefab is an asset, not in the scene: as in Unity, it is never active in the hierarchy.
         internal bool activeInHierarchy
         {
-            get { return m_activeSelf && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy); }
+            get { return !m_prefab && m_activeSelf && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy); }
         }
 
         // Unity 4's old property: reads whether the object is active in the hierarchy, sets only
