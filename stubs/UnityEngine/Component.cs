@@ -23,7 +23,12 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object parameter = null) { m_gameObject.BroadcastMessage(methodName, parameter); }
 
         // How Instantiate copies an engine component; scripts copy their serialized fields instead.
-        internal virtual Component CloneComponent() { return (Component)MemberwiseClone(); }
+        internal virtual Component CloneComponent()
+        {
+            var copy = (Component)MemberwiseClone();
+            copy.Renumber();
+            return copy;
+        }
     }
 
     public class Behaviour : Component

@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         static int s_nextId;
 
-        [NonSerialized] internal readonly int m_id = ++s_nextId;
+        [NonSerialized] internal int m_id = ++s_nextId;
         [NonSerialized] internal bool m_destroyed;
         string m_name = string.Empty;
 
@@ -40,6 +40,9 @@ namespace UnityEngine
         }
 
         public override int GetHashCode() { return m_id; }
+
+        // A memberwise copy (an engine component's clone) gets an id of its own.
+        internal void Renumber() { m_id = ++s_nextId; }
 
         public override string ToString() { return name; }
 
