@@ -15,7 +15,7 @@ public class Healthbar : MonoBehaviour
         
         MaxHealth = MinHealth + PlayerPrefs.GetInt("health");
         
-        Health += MaxHealth;
+        Health = MaxHealth;
 	}
     // Update is called once per frame
 	void Update ()
