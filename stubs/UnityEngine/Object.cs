@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         static int s_nextId;
 
-        [NonSerialized] internal readonly int m_id = ++s_nextId;
+        [NonSerialized] internal int m_id = ++s_nextId;
         [NonSerialized] internal bool m_destroyed;
         string m_name = string.Empty;
 
@@ -121,6 +121,7 @@ namespace UnityEngine
                     ? (Component)Activator.CreateInstance(c.GetType(), true)
                     : c.CloneComponent();
                 clone.m_destroyed = false;
+                clone.m_id = ++s_nextId;
                 if (c is Behaviour) ((Behaviour)clone).m_enabled = ((Behaviour)c).m_enabled;
                 copy.Attach(clone);
                 map[c] = clone;
