@@ -38,13 +38,6 @@ public class CharacterTests : WorldTest
         screen.AddComponent<characterselect>().UnlockWindow = unlock;
     }
 
-    static void Numbers(GameObject go, GameObject digit)
-    {
-        go.AddComponent<tk2dSprite>();
-        var numbers = go.AddComponent<Numbers>();
-        numbers.m_Number = digit;
-        numbers.DisplayNumber = "";
-    }
 
     GameObject Child(string path) { return screen.transform.Find(path).gameObject; }
 

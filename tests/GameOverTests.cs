@@ -31,26 +31,11 @@ public class GameOverTests : WorldTest
 
         GameObject digit = Host.Prefab("Digit");
         digit.AddComponent<tk2dSprite>();
-        GameObject popup = Numbers(Host.Prefab("ScoreInst"), digit);
-        popup.AddComponent<ScoreInst>();
-        GameObject streak = Numbers(Make("HitStreak", game), digit);
-        streak.AddComponent<AudioSource>();
-        MeteorHitStreak hitStreak = streak.AddComponent<MeteorHitStreak>();
-        hitStreak.ScoreInst = popup;
-        hitStreak.m_Sounds = new AudioClip[6];
+        HitStreak(game, digit);
         Host.Frame();
         GameUIControlCenter.ManualTime = 30.5f;
     }
 
-    // A number display as a scene holds it: its digit prefab, and its text serialized as "".
-    static GameObject Numbers(GameObject display, GameObject digit)
-    {
-        display.AddComponent<tk2dSprite>();
-        Numbers numbers = display.AddComponent<Numbers>();
-        numbers.m_Number = digit;
-        numbers.DisplayNumber = "";
-        return display;
-    }
 
     [Fact]
     public void TheFinalExplosionEndsTheMatchCreditsMineralsAndTheGoalScreenExitAsksForTheResultScreen()

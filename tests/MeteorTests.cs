@@ -18,23 +18,9 @@ public class MeteorTests : WorldTest
         healthbar = Make<Healthbar>("Healthbar", game, 0f, 20f);
         healthbar.transform.localScale = new Vector3(4f, 1f, 1f);
 
-        // One wide building under the whole playfield.
-        GameObject city = Make("City", game);
-        city.transform.localScale = new Vector3(22f, 2f, 1f);
-        city.layer = LayerMask.NameToLayer("Building");
-        building = city.AddComponent<tk2dSprite>();
-        city.AddComponent<BoxCollider>();
-        city.AddComponent<AudioSource>();
-        Building script = city.AddComponent<Building>();
-        script.m_Building = city;
-        script.buildingName = "B";
-        script.m_Sounds = new AudioClip[2];
+        building = City(game, "B", 2);
     }
 
-    static int Count(string name)
-    {
-        return Object.FindSceneObjectsOfType(typeof(Transform)).Count(t => t.name == name);
-    }
 
     [Fact]
     public void FallingMeteorsDamageTheBuildingTheyHitCostOneHealthAndAtZeroStartTheFinalExplosion()
@@ -56,20 +42,10 @@ public class MeteorTests : WorldTest
         Make<tk2dSprite>("Blackout", final);
         final.AddComponent<AudioSource>();
         final.AddComponent<SatteliteExplosion>();
-        GameObject meteor = Host.Prefab("Meteor");
-        GameObject trail = Make("Trail", meteor);
-        trail.AddComponent<tk2dAnimatedSprite>();
-        meteor.layer = LayerMask.NameToLayer("Meteor");
-        meteor.AddComponent<tk2dSprite>();
-        meteor.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 10f);
-        meteor.AddComponent<Rigidbody>();
-        MeteorScript script = meteor.AddComponent<MeteorScript>();
-        script.m_Rock = meteor;
-        script.m_Trail = trail;
-        script.BuildingExplosion = debris;
-        script.MeteorExplosion = blast;
-        script.Sattelite_Explosion = final;
-        Make<Meteormaker>("Meteormaker", game).m_Meteor = meteor;
+        MeteorScript meteor = MeteorPrefab(blast);
+        meteor.BuildingExplosion = debris;
+        meteor.Sattelite_Explosion = final;
+        Make<Meteormaker>("Meteormaker", game).m_Meteor = meteor.gameObject;
 
         Host.Run(1.2f);
         Object[] falling = Object.FindSceneObjectsOfType(typeof(MeteorScript));

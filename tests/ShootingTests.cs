@@ -41,26 +41,11 @@ public class ShootingTests : WorldTest
 
         GameObject digit = Host.Prefab("Digit");
         digit.AddComponent<tk2dSprite>();
-        GameObject popup = Numbers(Host.Prefab("ScoreInst"), digit);
-        popup.AddComponent<ScoreInst>();
         Make<Scoreboard>("Scoreboard", game).Numbers = Numbers(Host.Prefab("Numbers"), digit);
-        GameObject streak = Numbers(Make("HitStreak", game), digit);
-        streak.AddComponent<AudioSource>();
-        MeteorHitStreak hitStreak = streak.AddComponent<MeteorHitStreak>();
-        hitStreak.ScoreInst = popup;
-        hitStreak.m_Sounds = new AudioClip[6];
+        HitStreak(game, digit);
         Host.Frame();
     }
 
-    // A number display as a scene holds it: its digit prefab, and its text serialized as "".
-    static GameObject Numbers(GameObject display, GameObject digit)
-    {
-        display.AddComponent<tk2dSprite>();
-        Numbers numbers = display.AddComponent<Numbers>();
-        numbers.m_Number = digit;
-        numbers.DisplayNumber = "";
-        return display;
-    }
 
     static int[] PopupScores()
     {
@@ -70,22 +55,11 @@ public class ShootingTests : WorldTest
     [Fact]
     public void ATapFiresARocketThatRemovesTheMeteorItHitsAndScoresOne()
     {
-        GameObject meteor = Host.Prefab("Meteor");
-        GameObject trail = Make("Trail", meteor);
-        trail.AddComponent<tk2dAnimatedSprite>();
         GameObject explosion = Host.Prefab("MeteorExplosion");
         explosion.AddComponent<AudioSource>();
         explosion.AddComponent<MeteorExplosion>().m_Sounds = new AudioClip[1];
         explosion.AddComponent<ExplosionMeteorHD>();
-        meteor.layer = LayerMask.NameToLayer("Meteor");
-        meteor.AddComponent<tk2dSprite>();
-        meteor.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 10f);
-        meteor.AddComponent<Rigidbody>();
-        MeteorScript script = meteor.AddComponent<MeteorScript>();
-        script.m_Rock = meteor;
-        script.m_Trail = trail;
-        script.MeteorExplosion = explosion;
-        meteor = (GameObject)Object.Instantiate(meteor);
+        GameObject meteor = (GameObject)Object.Instantiate(MeteorPrefab(explosion).gameObject);
         meteor.transform.parent = game.transform;
         Host.Frame();
         // It starts at a random place at the top; the tap goes where it is now.

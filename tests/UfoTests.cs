@@ -28,35 +28,10 @@ public class UfoTests : WorldTest
         script.UFOExplosion = Host.Prefab("UFOExplosion");
         script.BuildingLaserDestroy = Host.Prefab("BuildingLaserDestroy");
 
-        // One wide building under the whole playfield.
-        GameObject city = Make("City", game);
-        city.transform.localScale = new Vector3(22f, 2f, 1f);
-        city.layer = LayerMask.NameToLayer("Building");
-        building = city.AddComponent<tk2dSprite>();
-        city.AddComponent<BoxCollider>();
-        city.AddComponent<AudioSource>();
-        Building stages = city.AddComponent<Building>();
-        stages.m_Building = city;
-        stages.buildingName = "d";
-        stages.m_Sounds = new AudioClip[1];
+        building = City(game, "d", 1);
     }
 
-    static int Count(string name)
-    {
-        return Object.FindSceneObjectsOfType(typeof(Transform)).Count(t => t.name == name);
-    }
 
-    // A number display as a scene holds it: its digit prefab, and its text serialized as "".
-    static GameObject Numbers(GameObject display)
-    {
-        GameObject digit = Host.Prefab("Digit");
-        digit.AddComponent<tk2dSprite>();
-        display.AddComponent<tk2dSprite>();
-        Numbers numbers = display.AddComponent<Numbers>();
-        numbers.m_Number = digit;
-        numbers.DisplayNumber = "";
-        return display;
-    }
 
     [Fact]
     public void TheGameSendsAUfoEveryFifteenSecondsThatBeamsTheBuildingUnderItAndFliesOff()
@@ -71,7 +46,9 @@ public class UfoTests : WorldTest
         Game match = game.AddComponent<Game>();
         match.UFO = ufo;
         match.MissionBrief = brief;
-        match.CountDowner = Numbers(Host.Prefab("CountDown"));
+        GameObject digit = Host.Prefab("Digit");
+        digit.AddComponent<tk2dSprite>();
+        match.CountDowner = Numbers(Host.Prefab("CountDown"), digit);
 
         Host.Run(20.1f);
         GameUIControlCenter.ManualTime = 14.9f;
@@ -100,13 +77,9 @@ public class UfoTests : WorldTest
         GoalManager.GoalA = GoalManager.DestroyUFO;
         GoalManager.GoalB = GoalManager.DestroyUFOAfterItDestroysBuilding;
         GoalManager.GoalC = GoalManager.BuyUpgrade;
-        GameObject popup = Numbers(Host.Prefab("ScoreInst"));
-        popup.AddComponent<ScoreInst>();
-        GameObject streak = Numbers(Make("HitStreak", game));
-        streak.AddComponent<AudioSource>();
-        MeteorHitStreak hitStreak = streak.AddComponent<MeteorHitStreak>();
-        hitStreak.ScoreInst = popup;
-        hitStreak.m_Sounds = new AudioClip[6];
+        GameObject digit = Host.Prefab("Digit");
+        digit.AddComponent<tk2dSprite>();
+        HitStreak(game, digit);
         GameObject rocket = Host.Prefab("Rocket");
         rocket.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 2f);
         rocket.AddComponent<Rigidbody>().useGravity = false;

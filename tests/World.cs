@@ -44,6 +44,68 @@ public abstract class WorldTest : IDisposable
         return go.AddComponent<T>();
     }
 
+    // A number display as a scene holds it: its sprite, its digit prefab, its text serialized as "".
+    protected static GameObject Numbers(GameObject display, GameObject digit)
+    {
+        display.AddComponent<tk2dSprite>();
+        Numbers numbers = display.AddComponent<Numbers>();
+        numbers.m_Number = digit;
+        numbers.DisplayNumber = "";
+        return display;
+    }
+
+    // The match's hit streak, with its number display and its score popup prefab.
+    protected static MeteorHitStreak HitStreak(GameObject game, GameObject digit)
+    {
+        GameObject popup = Numbers(Host.Prefab("ScoreInst"), digit);
+        popup.AddComponent<ScoreInst>();
+        GameObject streak = Numbers(Make("HitStreak", game), digit);
+        streak.AddComponent<AudioSource>();
+        MeteorHitStreak hitStreak = streak.AddComponent<MeteorHitStreak>();
+        hitStreak.ScoreInst = popup;
+        hitStreak.m_Sounds = new AudioClip[6];
+        return hitStreak;
+    }
+
+    // A meteor prefab: its rock on the "Meteor" layer, deep enough to meet rockets, and its trail.
+    protected static MeteorScript MeteorPrefab(GameObject explosion)
+    {
+        GameObject meteor = Host.Prefab("Meteor");
+        GameObject trail = Make("Trail", meteor);
+        trail.AddComponent<tk2dAnimatedSprite>();
+        meteor.layer = LayerMask.NameToLayer("Meteor");
+        meteor.AddComponent<tk2dSprite>();
+        meteor.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 10f);
+        meteor.AddComponent<Rigidbody>();
+        MeteorScript script = meteor.AddComponent<MeteorScript>();
+        script.m_Rock = meteor;
+        script.m_Trail = trail;
+        script.MeteorExplosion = explosion;
+        return script;
+    }
+
+    // One wide building under the whole playfield, on the "Building" layer.
+    protected static tk2dSprite City(GameObject parent, string buildingName, int sounds)
+    {
+        GameObject city = Make("City", parent);
+        city.transform.localScale = new Vector3(22f, 2f, 1f);
+        city.layer = LayerMask.NameToLayer("Building");
+        tk2dSprite sprite = city.AddComponent<tk2dSprite>();
+        city.AddComponent<BoxCollider>();
+        city.AddComponent<AudioSource>();
+        Building building = city.AddComponent<Building>();
+        building.m_Building = city;
+        building.buildingName = buildingName;
+        building.m_Sounds = new AudioClip[sounds];
+        return sprite;
+    }
+
+    // How many objects in the scene have this name.
+    protected static int Count(string name)
+    {
+        return System.Linq.Enumerable.Count(UnityEngine.Object.FindSceneObjectsOfType(typeof(Transform)), t => t.name == name);
+    }
+
     protected static void Click(GameObject target)
     {
         Host.Click(Camera.main.WorldToScreenPoint(target.transform.position));
