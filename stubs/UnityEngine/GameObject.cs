@@ -97,21 +97,13 @@ namespace UnityEngine
 
         internal IEnumerable<MonoBehaviour> Scripts() { return m_components.OfType<MonoBehaviour>(); }
 
-        internal IEnumerable<GameObject> Subtree()
+        // This object and its descendants, or only the active ones.
+        internal IEnumerable<GameObject> Subtree(bool activeOnly = false)
         {
             yield return this;
             foreach (Transform child in m_transform.m_children.ToList())
-                foreach (GameObject go in child.gameObject.Subtree())
-                    yield return go;
-        }
-
-        // This object and its active descendants.
-        IEnumerable<GameObject> ActiveTree()
-        {
-            yield return this;
-            foreach (Transform child in m_transform.m_children.ToList())
-                if (child.gameObject.m_activeSelf)
-                    foreach (GameObject go in child.gameObject.ActiveTree())
+                if (!activeOnly || child.gameObject.m_activeSelf)
+                    foreach (GameObject go in child.gameObject.Subtree(activeOnly))
                         yield return go;
         }
 
@@ -123,7 +115,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>() where T : Component
         {
-            return ActiveTree().SelectMany(go => go.m_components.OfType<T>()).ToArray();
+            return Subtree(true).SelectMany(go => go.m_components.OfType<T>()).ToArray();
         }
 
         // Calls the named method, whatever its access, on every script of this object; a method
@@ -136,7 +128,7 @@ namespace UnityEngine
 
         public void BroadcastMessage(string methodName, object parameter = null)
         {
-            foreach (GameObject go in ActiveTree().ToList()) go.SendMessage(methodName, parameter);
+            foreach (GameObject go in Subtree(true).ToList()) go.SendMessage(methodName, parameter);
         }
     }
 }

@@ -125,7 +125,6 @@ namespace UnityEngine
                 Component clone = c is MonoBehaviour
                     ? (Component)Activator.CreateInstance(c.GetType(), true)
                     : c.CloneComponent();
-                clone.m_destroyed = false;
                 if (c is Behaviour) ((Behaviour)clone).m_enabled = ((Behaviour)c).m_enabled;
                 copy.Attach(clone);
                 map[c] = clone;

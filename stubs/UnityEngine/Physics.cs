@@ -123,7 +123,7 @@ namespace UnityEngine
             return near <= far && near >= 0f && near <= distance;
         }
 
-        static IEnumerable<Collider> LiveColliders()
+        static List<Collider> LiveColliders()
         {
             return Host.LiveObjects().Where(go => go.activeInHierarchy)
                 .SelectMany(go => go.m_components.OfType<Collider>()).Where(c => c.enabled).ToList();
@@ -143,7 +143,7 @@ namespace UnityEngine
         // ancestor), collide: each side's object and its ancestors get OnCollisionEnter.
         internal static void Collide()
         {
-            List<Collider> colliders = LiveColliders().ToList();
+            List<Collider> colliders = LiveColliders();
             Bounds[] bounds = colliders.Select(c => c.WorldBounds).ToArray();
             var touching = new HashSet<long>();
             var events = new List<KeyValuePair<Collider, Collider>>();
