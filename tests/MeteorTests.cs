@@ -33,16 +33,12 @@ public class MeteorTests : WorldTest
         piece.AddComponent<Piece>().Smoke = smoke;
         GameObject debris = Host.Prefab("BuildingExplosion");
         debris.AddComponent<BuildingExplosion>().Piece = piece;
-        GameObject blast = Host.Prefab("MeteorExplosion");
-        blast.AddComponent<AudioSource>();
-        blast.AddComponent<MeteorExplosion>().m_Sounds = new AudioClip[1];
-        blast.AddComponent<ExplosionMeteorHD>();
         GameObject final = Host.Prefab("SatteliteExplosion");
         Make<tk2dSprite>("White", final);
         Make<tk2dSprite>("Blackout", final);
         final.AddComponent<AudioSource>();
         final.AddComponent<SatteliteExplosion>();
-        MeteorScript meteor = MeteorPrefab(blast);
+        MeteorScript meteor = MeteorPrefab(MeteorExplosion());
         meteor.BuildingExplosion = debris;
         meteor.Sattelite_Explosion = final;
         Make<Meteormaker>("Meteormaker", game).m_Meteor = meteor.gameObject;

@@ -32,6 +32,8 @@ public class PowerUpTests : WorldTest
     internal static GameObject LauncherPrefab()
     {
         GameObject rocket = Host.Prefab("Rocket");
+        rocket.layer = LayerMask.NameToLayer("Rocket");
+        rocket.AddComponent<BoxCollider>();
         rocket.AddComponent<Rigidbody>().useGravity = false;
         rocket.AddComponent<Rocket_Script>().m_Rocket = rocket;
         GameObject launcher = Host.Prefab("Launcher");
@@ -41,7 +43,10 @@ public class PowerUpTests : WorldTest
         barrel.AddComponent<MeshRenderer>();
         Make<tk2dSprite>("PrepCharge", barrel);
         GameObject turret = Make("TurretLaser", barrel);
-        Make<tk2dSprite>("Laser", turret).gameObject.AddComponent<BoxCollider>();
+        // The beam: on the rockets' layer, where Laser puts its light, and deep enough to meet meteors.
+        GameObject beam = Make<tk2dSprite>("Laser", turret).gameObject;
+        beam.layer = LayerMask.NameToLayer("Rocket");
+        beam.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 20f);
         turret.AddComponent<AudioSource>();
         turret.AddComponent<TurretLaser>();
         launcher.AddComponent<Launcher>().Rocket = rocket;
@@ -70,9 +75,11 @@ public class PowerUpTests : WorldTest
         match.MissionBrief = brief;
         match.CountDowner = countdown;
         Make<Clock>("Clock", game);
+        HitStreak(game, digit);
         var tint = Make<tk2dSprite>("BulletTimeFX", game);
         tint.gameObject.AddComponent<BulletTimeFX>();
-        Make<BoxCollider>("Player", game, 0f, 8f).size = new Vector3(40f, 24f, 1f);
+        // The tap area: behind the power buttons, in front of the meteors.
+        Make<BoxCollider>("Player", game, 0f, 8f, -8f).size = new Vector3(40f, 24f, 1f);
         var look = Make<PlayerLook>("PlayerLook", game);
         look.gameCamera = Camera.main;
         look.MissileLauncher = LauncherPrefab();
@@ -107,27 +114,32 @@ public class PowerUpTests : WorldTest
         Transform beam = launcher.GetComponentInChildren<TurretLaser>().transform.Find("Laser");
         Assert.Equal(20f, beam.localScale.y);
         Assert.Equal("0", Count(laser));
+        // The beam, turned toward the tap, burns a meteor on its line far from the vertical.
+        GameObject meteorPrefab = MeteorPrefab(MeteorExplosion()).gameObject;
+        GameObject burnt = (GameObject)Object.Instantiate(meteorPrefab);
+        Host.Frame();
+        Vector3 onBeam = beam.parent.position + Launcher.AimDir.normalized * 18f;
+        burnt.transform.position = new Vector3(onBeam.x, onBeam.y, 0f);
+        Host.Run(0.1f);
+        Assert.True(burnt == null);
         Host.Run(1.5f);
         Assert.Equal(0f, StaticGameVariables.LaserRechargeTime);
         Assert.Equal(0.1f, beam.localScale.y, 3);
         Assert.Equal(0f, Circle(laser).Color.a);
 
         for (int i = 0; i < 3; i++)
-        {
-            GameObject meteor = Make("Meteor", game);
-            meteor.AddComponent<Rigidbody>();
-            meteor.AddComponent<tk2dSprite>();
-            var fall = meteor.AddComponent<MeteorScript>();
-            fall.m_Rock = meteor;
-            fall.m_Trail = Make<tk2dAnimatedSprite>("Trail", meteor).gameObject;
-        }
+            Object.Instantiate(meteorPrefab);
         Host.Frame();
         Click(scatter.gameObject);
         var targets = Object.FindSceneObjectsOfType(typeof(Rocket_Script)).Select(r => ((Rocket_Script)r).m_TargetMeteor).ToList();
         Assert.Equal(3, targets.Count);
         Assert.True(targets.ToHashSet().SetEquals(MeteorScript.m_Meteors));
         Assert.Equal("0", Count(scatter));
+        int scoreBefore = Scoreboard.CurrentScore;
         Host.Run(1f);
+        // Three hits in a row: 1 + 2 + 3.
+        Assert.Empty(MeteorScript.m_Meteors);
+        Assert.Equal(6, Scoreboard.CurrentScore - scoreBefore);
         Assert.InRange(Circle(scatter).Radius, 60f, 180f);
         Assert.Equal(1f, Part(scatter, "QuarterCircle/2").GetComponent<tk2dSprite>().color.a);
         Host.Run(2.5f);

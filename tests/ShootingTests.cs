@@ -55,11 +55,7 @@ public class ShootingTests : WorldTest
     [Fact]
     public void ATapFiresARocketThatRemovesTheMeteorItHitsAndScoresOne()
     {
-        GameObject explosion = Host.Prefab("MeteorExplosion");
-        explosion.AddComponent<AudioSource>();
-        explosion.AddComponent<MeteorExplosion>().m_Sounds = new AudioClip[1];
-        explosion.AddComponent<ExplosionMeteorHD>();
-        GameObject meteor = (GameObject)Object.Instantiate(MeteorPrefab(explosion).gameObject);
+        GameObject meteor = (GameObject)Object.Instantiate(MeteorPrefab(MeteorExplosion()).gameObject);
         meteor.transform.parent = game.transform;
         Host.Frame();
         // It starts at a random place at the top; the tap goes where it is now.

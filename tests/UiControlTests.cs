@@ -104,4 +104,38 @@ public class UiControlTests : WorldTest
         Host.Run(10f);
         Assert.Equal(10f, list.transform.localPosition.y);
     }
+
+    [Fact]
+    public void AButtonThatAnEarlierStartHidesDoesNotTakeTheOthersClicks()
+    {
+        // The power-up helper was seen before: its Start hides its own Exit button.
+        PlayerPrefs.SetInt("PowerButtonHelper", 1);
+        var helper = Make<PowerButtonHelperBox>("PowerButtonHelperBox");
+        helper.PowerUpButtons = new GameObject[0];
+        Button<UIButton>("Exit", helper.gameObject);
+        UIButton pause = Button<UIButton>("Pause", null, 5f, 4f);
+        int runs = 0;
+        pause.OnExecute = o => runs++;
+        Host.Frame();
+
+        Click(pause.gameObject);
+        Host.Frame();
+        Assert.Equal(1, runs);
+    }
+
+    [Fact]
+    public void AnExpandableBarStretchesItsBackgroundToItsText()
+    {
+        var bar = Make<ExpandableTextBar>("Bar");
+        Make<TextMesh>("MissionbriefText", bar.gameObject);
+        foreach (string part in new[] { "BG", "Left", "Right" })
+            Make<tk2dSprite>(part, bar.gameObject);
+        bar.Content = "Destroy a UFO";
+        Host.Frame();
+        float shortWidth = bar.transform.Find("BG").GetComponent<Renderer>().bounds.size.x;
+
+        bar.Content = "Destroy 3 meteors with one laser charge, then survive 45 s";
+        Host.Frame();
+        Assert.True(bar.transform.Find("BG").GetComponent<Renderer>().bounds.size.x > shortWidth);
+    }
 }

@@ -67,6 +67,16 @@ public abstract class WorldTest : IDisposable
         return hitStreak;
     }
 
+    // The explosion a meteor leaves where it is destroyed.
+    protected static GameObject MeteorExplosion()
+    {
+        GameObject blast = Host.Prefab("MeteorExplosion");
+        blast.AddComponent<AudioSource>();
+        blast.AddComponent<MeteorExplosion>().m_Sounds = new AudioClip[1];
+        blast.AddComponent<ExplosionMeteorHD>();
+        return blast;
+    }
+
     // A meteor prefab: its rock on the "Meteor" layer, deep enough to meet rockets, and its trail.
     protected static MeteorScript MeteorPrefab(GameObject explosion)
     {

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the host's part, which is not Unity's API. It plays Unity's
-// player loop for the example and the tests: frames, prefabs, the mouse and keys, what
-// Application recorded, and a reset of the world.
+// player loop for the example and the tests: frames (a behaviour starts once its object is active
+// and it is enabled), prefabs, the mouse and keys, what Application recorded, and a reset of the
+// world.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -93,7 +94,7 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour s in waiting)
                 {
-                    if (s.m_started) continue;
+                    if (s.m_started || !s.IsActiveAndEnabled) continue;
                     s.m_started = true;
                     var routine = Send(s, "Start") as System.Collections.IEnumerator;
                     if (routine != null) s.StartCoroutine(routine);

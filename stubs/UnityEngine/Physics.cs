@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's physics, kept plain: box colliders are axis-aligned boxes in
-// world space, raycasts find the nearest one, overlapping boxes collide, rigidbodies move by their
+// Stand-in for the Unity engine's physics, kept plain: box colliders are boxes in world space,
+// turned as their transforms turn them; raycasts find the nearest one, overlapping boxes collide
+// unless the project's layer collision settings part their layers, rigidbodies move by their
 // velocity.
 using System;
 using System.Collections.Generic;
@@ -11,7 +12,27 @@ namespace UnityEngine
     {
         public bool enabled = true;
 
-        internal virtual Bounds WorldBounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        internal virtual Box WorldBox { get { return new Box(transform.position, Vector3.zero, Quaternion.identity); } }
+    }
+
+    // A box in world space: its centre, its half size along its own axes, and its rotation.
+    internal struct Box
+    {
+        internal Vector3 center, half;
+        internal Vector3[] axes;
+
+        internal Box(Vector3 center, Vector3 half, Quaternion rotation)
+        {
+            this.center = center;
+            this.half = half;
+            axes = new[] { rotation * new Vector3(1f, 0f, 0f), rotation * new Vector3(0f, 1f, 0f), rotation * new Vector3(0f, 0f, 1f) };
+        }
+
+        // Half the box's extent along the axis, in the axis's own units.
+        internal float Radius(Vector3 axis)
+        {
+            return half.x * Math.Abs(Physics.Dot(axes[0], axis)) + half.y * Math.Abs(Physics.Dot(axes[1], axis)) + half.z * Math.Abs(Physics.Dot(axes[2], axis));
+        }
     }
 
     public class BoxCollider : Collider
@@ -19,14 +40,14 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
         public Vector3 center = Vector3.zero;
 
-        // Rotation is ignored.
-        internal override Bounds WorldBounds
+        internal override Box WorldBox
         {
             get
             {
                 Vector3 scale = transform.lossyScale;
-                Vector3 s = Vector3.Scale(scale, size);
-                return new Bounds(transform.position + Vector3.Scale(scale, center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+                Quaternion rotation = transform.rotation;
+                Vector3 s = Vector3.Scale(scale, size) / 2f;
+                return new Box(transform.position + rotation * Vector3.Scale(scale, center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)), rotation);
             }
         }
     }
@@ -64,7 +85,16 @@ namespace UnityEngine
     {
         static readonly string[] s_layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Meteor", "Building", "Rocket" };
 
+        // The project's layer collision settings: a rocket does not collide with a rocket, nor a
+        // meteor with a meteor.
+        static readonly string[] s_notWithItself = { "Rocket", "Meteor" };
+
         public static int NameToLayer(string layerName) { return Array.IndexOf(s_layers, layerName); }
+
+        internal static bool Collides(int a, int b)
+        {
+            return a != b || Array.TrueForAll(s_notWithItself, name => NameToLayer(name) != a);
+        }
     }
 
     public static class Physics
@@ -90,7 +120,7 @@ namespace UnityEngine
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 float t;
-                if (Enter(ray, c.WorldBounds, distance, out t) && t < best)
+                if (Enter(ray, c.WorldBox, distance, out t) && t < best)
                 {
                     best = t;
                     hitInfo.collider = c;
@@ -101,12 +131,18 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
-        static bool Enter(Ray ray, Bounds b, float distance, out float t)
+        // The ray is taken into the box's own axes, where the box is upright about the origin.
+        static bool Enter(Ray ray, Box b, float distance, out float t)
         {
             float near = float.MinValue, far = float.MaxValue;
-            Vector3 min = b.min, max = b.max;
-            float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
-            float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
+            Vector3 offset = ray.origin - b.center;
+            float[] o = new float[3], d = new float[3];
+            for (int i = 0; i < 3; i++)
+            {
+                o[i] = Dot(offset, b.axes[i]);
+                d[i] = Dot(ray.direction, b.axes[i]);
+            }
+            float[] hi = { b.half.x, b.half.y, b.half.z }, lo = { -b.half.x, -b.half.y, -b.half.z };
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(d[i]) < 1e-12f)
@@ -140,11 +176,12 @@ namespace UnityEngine
         }
 
         // Two boxes that start to overlap, with a rigidbody on either side (on the object or an
-        // ancestor), collide: each side's object and its ancestors get OnCollisionEnter.
+        // ancestor), collide when their layers do: each side's object and its ancestors get
+        // OnCollisionEnter.
         internal static void Collide()
         {
             List<Collider> colliders = LiveColliders();
-            Bounds[] bounds = colliders.Select(c => c.WorldBounds).ToArray();
+            Box[] boxes = colliders.Select(c => c.WorldBox).ToArray();
             var touching = new HashSet<long>();
             var events = new List<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < colliders.Count; i++)
@@ -152,7 +189,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if (!Overlap(bounds[i], bounds[j]) || !(HasBody(a) || HasBody(b))) continue;
+                    if (!LayerMask.Collides(a.gameObject.layer, b.gameObject.layer) || !Overlap(boxes[i], boxes[j]) || !(HasBody(a) || HasBody(b))) continue;
                     long key = ((long)Math.Min(a.m_id, b.m_id) << 32) | (uint)Math.Max(a.m_id, b.m_id);
                     touching.Add(key);
                     if (!s_touching.Contains(key)) events.Add(new KeyValuePair<Collider, Collider>(a, b));
@@ -175,10 +212,21 @@ namespace UnityEngine
             return false;
         }
 
-        static bool Overlap(Bounds a, Bounds b)
+        // Separating axes: the boxes overlap unless, along one of their faces' normals or a cross
+        // product of their edges, their extents do not meet.
+        static bool Overlap(Box a, Box b)
         {
-            return a.min.x < b.max.x && a.max.x > b.min.x && a.min.y < b.max.y && a.max.y > b.min.y && a.min.z < b.max.z && a.max.z > b.min.z;
+            var candidates = a.axes.Concat(b.axes).ToList();
+            foreach (Vector3 u in a.axes)
+                foreach (Vector3 v in b.axes)
+                    candidates.Add(new Vector3(u.y * v.z - u.z * v.y, u.z * v.x - u.x * v.z, u.x * v.y - u.y * v.x));
+            Vector3 between = b.center - a.center;
+            foreach (Vector3 axis in candidates)
+                if (axis.sqrMagnitude > 1e-8f && Math.Abs(Dot(between, axis)) >= a.Radius(axis) + b.Radius(axis)) return false;
+            return true;
         }
+
+        internal static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
         static void Deliver(Collider self, Collider other)
         {

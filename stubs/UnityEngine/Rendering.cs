@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's rendering and audio: placeholders that draw and play nothing.
-// A renderer's bounds are a box one unit square at the object's position, times its lossyScale.
+// A renderer's bounds are a box one unit square at the object's position, times its lossyScale; a
+// text's box is as wide as its characters, a fixed width each.
 using System;
 using System.Linq;
 
@@ -14,6 +15,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         Material m_material;
+        const float k_characterWidth = 0.5f;
 
         public Material material
         {
@@ -26,7 +28,9 @@ namespace UnityEngine
             get
             {
                 Vector3 s = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+                TextMesh text = GetComponent<TextMesh>();
+                float width = text == null ? 1f : (text.text ?? string.Empty).Length * k_characterWidth;
+                return new Bounds(transform.position, new Vector3(Math.Abs(s.x) * width, Math.Abs(s.y), Math.Abs(s.z)));
             }
         }
 
