@@ -110,7 +110,8 @@ public class MatchStartTests : WorldTest
         PlayerPrefs.SetInt("PurchasedLaserShots", 4);
         PlayerPrefs.SetInt("GoalA", 4);
         PlayerPrefs.SetInt("GoalB", 5);
-        PlayerPrefs.SetInt("GoalC", 9);
+        PlayerPrefs.SetInt("GoalC", GoalManager.Survive45Seconds);
+        GameUIControlCenter.ManualTime = 22.4f;
 
         Host.Frame();
 
@@ -118,6 +119,11 @@ public class MatchStartTests : WorldTest
         Assert.Equal(5, StaticGameVariables.TripleRocketShots);
         Assert.Equal(5, StaticGameVariables.LaserShots);
         Assert.Equal(0, PlayerPrefs.GetInt("PurchasedBulletTimeShots") + PlayerPrefs.GetInt("PurchasedTripleRocketShots") + PlayerPrefs.GetInt("PurchasedLaserShots"));
-        Assert.Equal(new[] { 4, 5, 9 }, new[] { GoalManager.GoalA, GoalManager.GoalB, GoalManager.GoalC });
+        Assert.Equal(new[] { 4, 5, 6 }, new[] { GoalManager.GoalA, GoalManager.GoalB, GoalManager.GoalC });
+        // Play time is kept in half-seconds: 45 s of play is 22.5.
+        Assert.False(GoalManager.GoalCompleted(GoalManager.Survive45Seconds));
+        GameUIControlCenter.ManualTime = 22.5f;
+        Host.Frame();
+        Assert.True(GoalManager.GoalCompleted(GoalManager.Survive45Seconds));
     }
 }

@@ -58,6 +58,7 @@ public class ResultScreenTests : WorldTest
         Assert.Equal("42", screen.Score.text);
         Assert.Equal("3", screen.HitStreak.text);
         Assert.Equal("65", screen.Total.text);
+        Assert.Equal("40.00", screen.TimeSpent.text);
 
         Click(screen.UpgradeButton);
         Click(screen.QuitButton);

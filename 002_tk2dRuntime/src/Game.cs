@@ -277,7 +277,7 @@ public class Game : ScreenSync
 		{
 			if(!GoalManager.GoalCompleted(GoalManager.Survive45Seconds))
 			{
-				if(Interpolation.MillisecondsToSeconds(GameUIControlCenter.ManualTime) >= 45)
+				if(Interpolation.MillisecondsToSeconds(GameUIControlCenter.ManualTime * 2000f) >= 45)
 				{
 					GoalManager.AccomplishGoal(GoalManager.Survive45Seconds);	
 				}

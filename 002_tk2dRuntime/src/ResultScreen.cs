@@ -23,7 +23,7 @@ public class ResultScreen : ScreenSync {
 			Score.text += " x 2 = "+Scoreboard.CurrentScore*2;
 		}
 		HitStreak.text = MeteorHitStreak.MaxHitCount.ToString();
-		var s = Interpolation.MillisecondsToFormattedString(GameUIControlCenter.ManualTime);
+		var s = Interpolation.MillisecondsToFormattedString(GameUIControlCenter.ManualTime * 2000f);
 		int startPos = s.IndexOf(".");
 		int endPos = s.IndexOf(":");
 		
