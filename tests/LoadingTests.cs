@@ -19,10 +19,17 @@ public class LoadingTests : WorldTest
         Assert.Equal(location, AdMob.BannerLocation);
     }
 
+    // A manager has begun once but none runs when the loading screen asks for its block.
+    static void NoRunningAds()
+    {
+        Object.Destroy(Ads().gameObject);
+        Host.Frame();
+    }
+
     [Fact]
     public void TheLoadingScreenLoadsTheGameAfterThreeSecondsAndATapOnceReadyRemovesItAndItsAdBlock()
     {
-        Ads();
+        NoRunningAds();
         GameObject loadGame = Host.Prefab("LoadGame");
         loadGame.AddComponent<LoadGameLevel>();
         GameObject screen = Make("LoadingScreen");
@@ -60,7 +67,7 @@ public class LoadingTests : WorldTest
     [Fact]
     public void GameloadingWhitesOutTheScreenKeepsThePauseAndShowsTheAdLoadingBlock()
     {
-        Ads();
+        NoRunningAds();
         GameObject loading = Make("Gameloading");
         tk2dSprite whiteOut = Make<tk2dSprite>("WhiteOut", loading);
         whiteOut.color = new Color(1f, 1f, 1f, 0f);

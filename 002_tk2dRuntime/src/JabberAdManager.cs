@@ -163,7 +163,7 @@ public class JabberAdManager : JabSingleton<JabberAdManager>
 
         AdsInitialized = true;
 
-        ShowNewBanner();
+        if (!m_ShowingLoadingBlock) ShowNewBanner();
 
         StartCoroutine(DisplayTopBannerAd());
     }
