@@ -50,6 +50,23 @@ public class SceneryTests : WorldTest
     }
 
     [Fact]
+    public void AMineralGoingBelowTheGroundShowsItsFiveWhereItWent()
+    {
+        GameObject digit = Host.Prefab("Digit");
+        digit.AddComponent<tk2dSprite>();
+        GameObject popup = Numbers(Host.Prefab("MineralInst"), digit);
+        popup.AddComponent<MineralScoreInst>();
+        HitStreak(Make("Game"), digit).MineralInst = popup;
+        Make<Mineral>("Mineral", null, 3f, -0.5f);
+
+        Host.Run(0.1f);
+
+        var shown = (MineralScoreInst)Assert.Single(Object.FindSceneObjectsOfType(typeof(MineralScoreInst)));
+        Assert.Equal(5, shown.Score);
+        Assert.Equal(3f, shown.transform.position.x);
+    }
+
+    [Fact]
     public void ShortLivedEffectsFadeAsTheyShouldAndRemoveThemselves()
     {
         GameObject ember = Host.Prefab("Ember");

@@ -98,6 +98,7 @@ public class UfoTests : WorldTest
         FramesUntil(() => building.SpriteName == "d3");
         Assert.False(GoalManager.GoalCompleted(GoalManager.DestroyUFO));
 
+        int score = Scoreboard.CurrentScore;
         Launcher.SetDirection(Vector3.up);
         TurretLaser laser = Make<TurretLaser>("TurretLaser", game, target.position.x);
         Make<tk2dSprite>("Laser", laser.gameObject).gameObject.AddComponent<BoxCollider>();
@@ -108,6 +109,7 @@ public class UfoTests : WorldTest
 
         Assert.Equal(1, Count("UFOExplosion(Clone)"));
         Assert.Contains(Object.FindSceneObjectsOfType(typeof(ScoreInst)), p => ((ScoreInst)p).Score == 100);
+        Assert.Equal(score + 100, Scoreboard.CurrentScore);
         Assert.True(GoalManager.GoalCompleted(GoalManager.DestroyUFO));
         Assert.True(GoalManager.GoalCompleted(GoalManager.DestroyUFOAfterItDestroysBuilding));
     }

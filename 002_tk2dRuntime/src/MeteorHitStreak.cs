@@ -68,6 +68,7 @@ public class MeteorHitStreak : MonoBehaviour
         {
             return;
         }
+        MineralList.Add(trans.position,minerals);
     }
     
     void OnDestroy()
@@ -82,6 +83,7 @@ public class MeteorHitStreak : MonoBehaviour
             return;
         }   
         
+        Scoreboard.OffsetScore(100);
         ScoreList.Add(trans.position,100);  
     }
     
