@@ -122,7 +122,8 @@ public class UpgradeTests : WorldTest
     [Fact]
     public void AnUpgradeButtonOpensADetailsWindowThatBuysALevelAndBothScreensQuit()
     {
-        PlayerPrefs.SetInt("Minerals", 1700);
+        PlayerPrefs.SetInt("Minerals", 499);
+        GoalManager.GoalA = GoalManager.BuyUpgrade;
         GameObject details = Host.Prefab("UpgradeWindowDetails");
         foreach (string text in new[] { "Title", "Description", "price" })
             Make<TextMesh>(text, details);
@@ -153,9 +154,14 @@ public class UpgradeTests : WorldTest
         Assert.True(button.Selected);
         Assert.Equal(5, window.GetComponentsInChildren<tk2dSprite>().Count(s => s.name == "BaseSprite(Clone)"));
         Click(window.transform.Find("UpgradeButton").gameObject);
+        Assert.Equal(499, PlayerPrefs.GetInt("Minerals"));
+        Assert.False(GoalManager.GoalCompleted(GoalManager.BuyUpgrade));
+        PlayerPrefs.SetInt("Minerals", 500);
+        Click(window.transform.Find("UpgradeButton").gameObject);
         Host.Frame();
 
-        Assert.Equal(1200, PlayerPrefs.GetInt("Minerals"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Minerals"));
+        Assert.True(GoalManager.GoalCompleted(GoalManager.BuyUpgrade));
         Assert.Equal(1, PlayerPrefs.GetInt("Laser"));
         Assert.Equal(1, LitBars(window));
         Assert.Equal("1000", Text(window, "price"));

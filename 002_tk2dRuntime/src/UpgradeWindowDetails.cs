@@ -55,11 +55,6 @@ public class UpgradeWindowDetails : MonoBehaviour
     void UpgradeClicked(GameObject o)
     {
 
-        if (GoalManager.AnyGoalThis(GoalManager.BuyUpgrade))
-        {
-            GoalManager.AccomplishGoal(GoalManager.BuyUpgrade);
-        }
-
         int DatabaseBit = PlayerPrefs.GetInt(UpgradeBit.UpgradeToSave(UpgradeType));
         int CurrentMoney = PlayerPrefs.GetInt("Minerals");
 
@@ -67,8 +62,10 @@ public class UpgradeWindowDetails : MonoBehaviour
         if (DatabaseBit < UpgradeStats.UpgradeCosts[UpgradeBit.UpgradeToSave(UpgradeType)].Cost.Count)
         {
             int NewPrice = UpgradeStats.UpgradeCosts[UpgradeBit.UpgradeToSave(UpgradeType)].Cost[DatabaseBit];
-            if (CurrentMoney - NewPrice> 0)
+            if (CurrentMoney - NewPrice>= 0)
             {
+                if (GoalManager.AnyGoalThis(GoalManager.BuyUpgrade))
+                    GoalManager.AccomplishGoal(GoalManager.BuyUpgrade);
                 CurrentMoney -= NewPrice;
                 PlayerPrefs.SetInt("Minerals", CurrentMoney);
                 UpgradeStats.SetShadedBits(UpgradeType, 1+UpgradeStats.ShadedBits(UpgradeType));          
