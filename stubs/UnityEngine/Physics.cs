@@ -15,7 +15,8 @@ namespace UnityEngine
         internal virtual Box WorldBox { get { return new Box(transform.position, Vector3.zero, Quaternion.identity); } }
     }
 
-    // A box in world space: its centre, its half size along its own axes, and its rotation.
+    // A box in world space: its centre, its own axes as its rotation turns them, and its half size
+    // along each.
     internal struct Box
     {
         internal Vector3 center, half;
