@@ -19,25 +19,9 @@ public class ShootingTests : WorldTest
         // The tap area, between the camera and the playfield.
         Make<BoxCollider>("Player", game, 0f, 8f, -50f).size = new Vector3(60f, 40f, 1f);
 
-        GameObject rocket = Host.Prefab("Rocket");
-        rocket.layer = LayerMask.NameToLayer("Rocket");
-        rocket.AddComponent<BoxCollider>();
-        rocket.AddComponent<Rigidbody>().useGravity = false;
-        rocket.AddComponent<Rocket_Script>().m_Rocket = rocket;
-        GameObject launcher = Host.Prefab("MissileLauncher");
-        GameObject barrel = Make("Barrell", Make("PivotPoint", launcher));
-        Make<tk2dSprite>("PrepCharge", barrel);
-        GameObject laser = Make("TurretLaser", barrel);
-        Make<BoxCollider>("Laser", laser).gameObject.AddComponent<tk2dSprite>();
-        laser.AddComponent<AudioSource>();
-        laser.AddComponent<TurretLaser>();
-        barrel.AddComponent<MeshRenderer>();
-        launcher.AddComponent<MeshRenderer>();
-        launcher.AddComponent<AudioSource>();
-        launcher.AddComponent<Launcher>().Rocket = rocket;
         PlayerLook look = Make<PlayerLook>("PlayerLook", game);
         look.gameCamera = Camera.main;
-        look.MissileLauncher = launcher;
+        look.MissileLauncher = LauncherPrefab();
 
         GameObject digit = Host.Prefab("Digit");
         digit.AddComponent<tk2dSprite>();

@@ -25,7 +25,7 @@ public class TutorialTests : WorldTest
         var look = Make<PlayerLook>("PlayerLook");
         look.gameCamera = Camera.main;
         look.TutorialBox = TutorialBoxPrefab();
-        look.MissileLauncher = PowerUpTests.LauncherPrefab();
+        look.MissileLauncher = LauncherPrefab();
 
         Host.Run(1.4f);
         Assert.Null(Object.FindObjectOfType(typeof(TutorialBox)));

@@ -67,6 +67,31 @@ public abstract class WorldTest : IDisposable
         return hitStreak;
     }
 
+    // The missile launcher prefab: its homing rocket, its barrel and its laser turret.
+    protected static GameObject LauncherPrefab()
+    {
+        GameObject rocket = Host.Prefab("Rocket");
+        rocket.layer = LayerMask.NameToLayer("Rocket");
+        rocket.AddComponent<BoxCollider>();
+        rocket.AddComponent<Rigidbody>().useGravity = false;
+        rocket.AddComponent<Rocket_Script>().m_Rocket = rocket;
+        GameObject launcher = Host.Prefab("Launcher");
+        launcher.AddComponent<MeshRenderer>();
+        launcher.AddComponent<AudioSource>();
+        GameObject barrel = Make("Barrell", Make("PivotPoint", launcher));
+        barrel.AddComponent<MeshRenderer>();
+        Make<tk2dSprite>("PrepCharge", barrel);
+        GameObject turret = Make("TurretLaser", barrel);
+        // The beam: on the rockets' layer, where Laser puts its light, and deep enough to meet meteors.
+        GameObject beam = Make<tk2dSprite>("Laser", turret).gameObject;
+        beam.layer = LayerMask.NameToLayer("Rocket");
+        beam.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 20f);
+        turret.AddComponent<AudioSource>();
+        turret.AddComponent<TurretLaser>();
+        launcher.AddComponent<Launcher>().Rocket = rocket;
+        return launcher;
+    }
+
     // The explosion a meteor leaves where it is destroyed.
     protected static GameObject MeteorExplosion()
     {
