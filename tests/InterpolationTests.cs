@@ -41,14 +41,14 @@ public class InterpolationTests : WorldTest
     }
 
     [Fact]
-    public void RoundingGoesToTheNearestStepAndTimesFormatAsMinutesSecondsAndMilliseconds()
+    public void RoundingGoesToTheNearestStepAndTimesFormatAsHoursMinutesSecondsAndMilliseconds()
     {
         Assert.Equal(50f, Interpolation.RoundToNearest(74f, 50f));
         Assert.Equal(100f, Interpolation.RoundToNearest(76f, 50f));
         Assert.Equal(-100f, Interpolation.RoundToNearest(-76f, 50f));
 
-        Assert.Equal("01:23.456", Interpolation.MillisecondsToFormattedString(83456f));
-        Assert.Equal("62:03.000", Interpolation.MillisecondsToFormattedString(3723000f));
-        Assert.Equal("00:00.000", Interpolation.MillisecondsToFormattedString(0f));
+        Assert.Equal("00:01:23.456", Interpolation.MillisecondsToFormattedString(83456f));
+        Assert.Equal("01:02:03.000", Interpolation.MillisecondsToFormattedString(3723000f));
+        Assert.Equal("00:00:00.000", Interpolation.MillisecondsToFormattedString(0f));
     }
 }

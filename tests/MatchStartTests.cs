@@ -99,7 +99,7 @@ public class MatchStartTests : WorldTest
     }
 
     [Fact]
-    public void BoughtShotsMergeIntoTheMatchCountsAndTheSavedGoalsLoad()
+    public void BoughtShotsMergeIntoTheMatchCountsTheSavedGoalsLoadAndUnusedShotsAreKept()
     {
         SetStatic(typeof(Game), "FirstGameInstance", false);
         PlayerPrefs.SetInt("BulletTimeShots", 2);
@@ -109,7 +109,7 @@ public class MatchStartTests : WorldTest
         PlayerPrefs.SetInt("triplerocket", 1);
         PlayerPrefs.SetInt("PurchasedLaserShots", 4);
         PlayerPrefs.SetInt("GoalA", 4);
-        PlayerPrefs.SetInt("GoalB", 5);
+        PlayerPrefs.SetInt("GoalB", GoalManager.Survive1Min30Sec);
         PlayerPrefs.SetInt("GoalC", GoalManager.Survive45Seconds);
         GameUIControlCenter.ManualTime = 22.4f;
 
@@ -119,11 +119,20 @@ public class MatchStartTests : WorldTest
         Assert.Equal(5, StaticGameVariables.TripleRocketShots);
         Assert.Equal(5, StaticGameVariables.LaserShots);
         Assert.Equal(0, PlayerPrefs.GetInt("PurchasedBulletTimeShots") + PlayerPrefs.GetInt("PurchasedTripleRocketShots") + PlayerPrefs.GetInt("PurchasedLaserShots"));
-        Assert.Equal(new[] { 4, 5, 6 }, new[] { GoalManager.GoalA, GoalManager.GoalB, GoalManager.GoalC });
-        // Play time is kept in half-seconds: 45 s of play is 22.5.
+        Assert.Equal(new[] { 4, 7, 6 }, new[] { GoalManager.GoalA, GoalManager.GoalB, GoalManager.GoalC });
+        // Play time is kept in half-seconds: 45 s of play is 22.5, 90 s is 45.
         Assert.False(GoalManager.GoalCompleted(GoalManager.Survive45Seconds));
         GameUIControlCenter.ManualTime = 22.5f;
         Host.Frame();
         Assert.True(GoalManager.GoalCompleted(GoalManager.Survive45Seconds));
+        Assert.False(GoalManager.GoalCompleted(GoalManager.Survive1Min30Sec));
+        GameUIControlCenter.ManualTime = 45f;
+        Host.Frame();
+        Assert.True(GoalManager.GoalCompleted(GoalManager.Survive1Min30Sec));
+
+        // The match ends with no scatter shot used: the four saved, bought and upgrade ones are kept.
+        Object.Destroy(game.gameObject);
+        Host.Frame();
+        Assert.Equal(4, PlayerPrefs.GetInt("TripleRocketShots"));
     }
 }

@@ -51,14 +51,15 @@ public class ResultScreenTests : WorldTest
     {
         HitThreeInARow();
         SetScore(42);
-        GameUIControlCenter.ManualTime = 20f;
+        GameUIControlCenter.ManualTime = 45f;
         ResultScreen screen = BuildResultScreen();
 
         Host.Frame();
         Assert.Equal("42", screen.Score.text);
         Assert.Equal("3", screen.HitStreak.text);
-        Assert.Equal("65", screen.Total.text);
-        Assert.Equal("40.00", screen.TimeSpent.text);
+        Assert.Equal("90", screen.Total.text);
+        // 90 s of play: the screen keeps minutes, seconds and hundredths.
+        Assert.Equal("01:30.00", screen.TimeSpent.text);
 
         Click(screen.UpgradeButton);
         Click(screen.QuitButton);

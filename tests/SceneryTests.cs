@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -64,6 +65,21 @@ public class SceneryTests : WorldTest
         var shown = (MineralScoreInst)Assert.Single(Object.FindSceneObjectsOfType(typeof(MineralScoreInst)));
         Assert.Equal(5, shown.Score);
         Assert.Equal(3f, shown.transform.position.x);
+    }
+
+    [Fact]
+    public void TheSkylightCreatorRaisesThreeSearchLightsApartAndSwingsThem()
+    {
+        GameObject sprite = Host.Prefab("Sprite");
+        sprite.AddComponent<tk2dSprite>();
+        Make<SkylightCreator>("SkylightCreator", null, 0f, -2f).Sprite = sprite;
+
+        Host.Frame();
+        Transform[] lights = Object.FindSceneObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name == "Sprite(Clone)").ToArray();
+        Assert.Equal(new[] { -6.0, 0.0, 6.0 }, lights.Select(t => System.Math.Round(t.position.x)).OrderBy(x => x));
+        Quaternion before = lights[0].rotation;
+        Host.Run(0.5f);
+        Assert.NotEqual(before, lights[0].rotation);
     }
 
     [Fact]

@@ -80,5 +80,8 @@ public class ShootingTests : WorldTest
 
         Assert.Equal(36, Scoreboard.CurrentScore);
         Assert.Equal(7, MeteorHitStreak.MaxHitCount);
+        // The streak showed 7 and now 1: each number's digits replace the last one's.
+        Host.Run(0.1f);
+        Assert.Equal(1, game.transform.Find("HitStreak").childCount);
     }
 }

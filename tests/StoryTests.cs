@@ -3,7 +3,7 @@ using Xunit;
 
 public class StoryTests : WorldTest
 {
-    readonly GameObject story;
+    GameObject story;
 
     public StoryTests()
     {
@@ -50,6 +50,15 @@ public class StoryTests : WorldTest
 
         Assert.True(first == null && second == null);
         Assert.False(third == null);
+
+        // The story played again after the main menu: only its own earlier panels go.
+        Application.LoadLevel("MainMenu");
+        Host.Frame();
+        story = Make("Story");
+        ComicPanel again = Panel("Story1", 0), last = Panel("Story3", 500, true);
+        Host.Run(0.6f);
+        Assert.True(again == null);
+        Assert.False(last == null);
     }
 
     [Fact]

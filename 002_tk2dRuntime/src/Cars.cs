@@ -45,7 +45,7 @@ public class Cars : MonoBehaviour {
 		
 		float x = transform.GetComponent<MeshRenderer>().bounds.size.x * transform.localScale.x / 2f;
 		
-		float left = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.GetScreenWidth(), 0f, 0f)).x;
+		float left = Camera.main.ScreenToWorldPoint(new Vector3(Camera.GetScreenWidth(), 0f, 0f)).x;
 		float right = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
 		
 		if(m_goingRight) {

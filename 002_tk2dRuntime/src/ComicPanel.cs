@@ -14,6 +14,10 @@ public class ComicPanel : MonoBehaviour {
 		GetComponent<tk2dSprite>().color = new Color(1,1,1,0);
 		MilliSeconds = Time.realtimeSinceStartup;
 	}
+	void OnDestroy()
+	{
+		m_AllFadedInPanels.Remove(this);
+	}
 	void Update()
 	{
 		float MilliSec = Time.realtimeSinceStartup - MilliSeconds;

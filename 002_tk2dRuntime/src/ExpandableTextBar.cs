@@ -77,7 +77,7 @@ public class ExpandableTextBar : MonoBehaviour {
         RightEdge.transform.localPosition = rightEdgePos;
 
         rightEdgePos = LeftEdge.transform.localPosition;
-        rightEdgePos.x = -((Renderer)BG.GetComponent<MeshRenderer>()).bounds.size.x/2f /transform.localScale.x - RightEdge.GetBounds().max.x / 2f;
+        rightEdgePos.x = -((Renderer)BG.GetComponent<MeshRenderer>()).bounds.size.x/2f /transform.localScale.x - LeftEdge.GetBounds().max.x / 2f;
         LeftEdge.transform.localPosition = rightEdgePos;
     }
 }

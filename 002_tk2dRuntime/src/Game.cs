@@ -51,7 +51,7 @@ public class Game : ScreenSync
 			tripleRocketShots = 0;
 		
 		
-		PlayerPrefs.SetInt("TripleRocketShots", 0);
+		PlayerPrefs.SetInt("TripleRocketShots", tripleRocketShots);
 		
 		if(GoalManager.AnyGoalThis(GoalManager.Meteor5Laser))
 		{
@@ -129,7 +129,7 @@ public class Game : ScreenSync
 			if(transform.GetChild(i).name.IndexOf("Camera") >= 0)
 			{
 			
-				Cam = gameObject;
+				Cam = transform.GetChild(i).gameObject;
 				
 			}
 		}
@@ -225,7 +225,7 @@ public class Game : ScreenSync
 		}
 		
 		
-		if(GoalManager.AnyGoalThis(GoalManager.Survive1Min30Sec) && !GoalManager.GetGoal(GoalManager.Survive1Min30Sec).Completed)
+		if(GoalManager.AnyGoalThis(GoalManager.Survive1Min30Sec) && !GoalManager.GetGoal(GoalManager.Survive1Min30Sec).Completed && Interpolation.MillisecondsToSeconds(GameUIControlCenter.ManualTime * 2000f) >= 90)
 		{
 			GoalManager.AccomplishGoal(GoalManager.Survive1Min30Sec);
 		}

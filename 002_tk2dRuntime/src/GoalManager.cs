@@ -131,11 +131,11 @@ public static class GoalManager
     }
     public static int AnyCurrentGoal(int val)
     {
-        if (GoalManager.AllGoals[GoalManager.GoalA].ID == val)
+        if (GoalManager.GetGoal(GoalManager.GoalA).ID == val)
             return GoalManager.GoalA;
-        if (GoalManager.AllGoals[GoalManager.GoalB].ID == val)
+        if (GoalManager.GetGoal(GoalManager.GoalB).ID == val)
             return GoalManager.GoalB;
-        if (GoalManager.AllGoals[GoalManager.GoalC].ID == val)
+        if (GoalManager.GetGoal(GoalManager.GoalC).ID == val)
             return GoalManager.GoalC;
         return -1;
     }

@@ -85,11 +85,11 @@ public static class Interpolation
 		return milliseconds / 1000f;
 	}
 
-	// "minutes:seconds.milliseconds", for example 83456 gives "01:23.456".
+	// "hours:minutes:seconds.milliseconds", for example 83456 gives "00:01:23.456".
 	public static string MillisecondsToFormattedString(float milliseconds)
 	{
 		TimeSpan span = TimeSpan.FromMilliseconds(milliseconds);
-		return string.Format("{0:00}:{1:00}.{2:000}", (int)span.TotalMinutes, span.Seconds, span.Milliseconds);
+		return string.Format("{0:00}:{1:00}:{2:00}.{3:000}", (int)span.TotalHours, span.Minutes, span.Seconds, span.Milliseconds);
 	}
 
 	public static float RoundToNearest(float value, float step)

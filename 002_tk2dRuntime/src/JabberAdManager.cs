@@ -103,22 +103,22 @@ public class JabberAdManager : JabSingleton<JabberAdManager>
                 {
                     // float.Parse throws on text that is not a number, which ends this coroutine
                     // before Begin is reached.
-                    m_MinAdRefreshTime = float.Parse(GetValue(result, "minAdRefreshTime"));
+                    m_MinAdRefreshTime = float.Parse(GetValue(result, "minAdRefreshTime"), System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 if (GetValue(result, "maxAdRefreshTime") != null)
                 {
-                    m_MaxAdRefreshTime = float.Parse(GetValue(result, "maxAdRefreshTime"));
+                    m_MaxAdRefreshTime = float.Parse(GetValue(result, "maxAdRefreshTime"), System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 if (GetValue(result, "minAdDisplayTime") != null)
                 {
-                    m_MinAdDisplayTime = float.Parse(GetValue(result, "minAdDisplayTime"));
+                    m_MinAdDisplayTime = float.Parse(GetValue(result, "minAdDisplayTime"), System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 if (GetValue(result, "maxAdDisplayTime") != null)
                 {
-                    m_MaxAdDisplayTime = float.Parse(GetValue(result, "maxAdDisplayTime"));
+                    m_MaxAdDisplayTime = float.Parse(GetValue(result, "maxAdDisplayTime"), System.Globalization.CultureInfo.InvariantCulture);
                 }
 
             }
@@ -172,6 +172,11 @@ public class JabberAdManager : JabSingleton<JabberAdManager>
     {
         print("FINISHED INTERSITIAL");
         AdMob.requestInterstital(m_adMobInterstitalAdId, "YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
+    }
+
+    private void OnDestroy()
+    {
+        AdMobAndroidManager.interstitialDismissingScreenEvent -= FinishIntersitial;
     }
 
     private void InsertialShown(string eh)

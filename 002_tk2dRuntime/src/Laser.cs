@@ -36,7 +36,7 @@ public class Laser : MonoBehaviour
 
         Vector3 curPos = LaserLight.transform.localPosition;
 
-        Vector3 rayDir = new Vector3(Mathf.Sin(transform.rotation.z * 2), Mathf.Cos(transform.rotation.z * 2));
+        Vector3 rayDir = transform.rotation * Vector3.up;
 
         float castDistance = float.MaxValue;
         RaycastHit hit;

@@ -203,7 +203,7 @@ public class MeteorScript : MonoBehaviour {
 		
 		dir.y -= FallTimer * 9.8f;
 		
-		if(dir.x + dir.y + dir.z == 0) return;
+		if(dir == Vector3.zero) return;
 		
 		dir.Normalize();
 		

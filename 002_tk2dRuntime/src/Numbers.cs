@@ -32,7 +32,7 @@ public class Numbers : MonoBehaviour
     {
         foreach(tk2dSprite spr in m_NumberParts)
         {
-            Destroy(spr);
+            Destroy(spr.gameObject);
         }
     }
     
@@ -113,7 +113,7 @@ public class Numbers : MonoBehaviour
     {
         foreach(tk2dSprite spr in m_NumberParts)
         {
-            Destroy(spr);
+            Destroy(spr.gameObject);
         }
         
         m_NumberParts.Clear();

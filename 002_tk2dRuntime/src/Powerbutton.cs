@@ -60,7 +60,7 @@ public class Powerbutton : UIButton
 		}
 		else
 		{
-			Vector3 position2 = new Vector3(this.MainCam.GetScreenWidth(), 0f, 0f);
+			Vector3 position2 = new Vector3(Camera.GetScreenWidth(), 0f, 0f);
 			float x2 = this.MainCam.ScreenToWorldPoint(position2).x;
 			position.x = x2 - this.m_width / 2f;
 		}

@@ -9,7 +9,7 @@ public class SkylightCreator : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-        float[] xpos = new float[]{-6.0f, 0.0f, 0.0f};
+        float[] xpos = new float[]{-6.0f, 0.0f, 6.0f};
 
         for (int ii = 0; ii < 3; ii++)
         {

@@ -86,7 +86,7 @@ public class TaskSuccess : MonoBehaviour
 
 	private void SetPosition()
 	{
-		float y = UnityEngine.Camera.main.ScreenToWorldPoint(Vector3.one * (float)UnityEngine.Camera.main.GetScreenHeight()).y - this.ScaleBG.GetComponent<Renderer>().bounds.size.y * (float)this.MyCount - this.ScaleBG.GetComponent<Renderer>().bounds.size.y;
+		float y = UnityEngine.Camera.main.ScreenToWorldPoint(Vector3.one * (float)UnityEngine.Camera.GetScreenHeight()).y - this.ScaleBG.GetComponent<Renderer>().bounds.size.y * (float)this.MyCount - this.ScaleBG.GetComponent<Renderer>().bounds.size.y;
 		float x = UnityEngine.Camera.main.ScreenToWorldPoint(Vector3.zero).x;
 		base.transform.position = new Vector3(x + this.ScaleBG.GetComponent<MeshRenderer>().bounds.size.x / 2f - this.m_fTimer * this.ScaleBG.GetComponent<MeshRenderer>().bounds.size.x - 1f, y, base.transform.position.z);
 		if (this.IAdEnabled)

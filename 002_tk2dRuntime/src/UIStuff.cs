@@ -222,8 +222,8 @@ public class UIStuff : MonoBehaviour {
 		if (!DoPositions)
 				return;
 		// Example: PropXPos 0.5 on a 1024 pixel wide screen gives 512 pixels.
-		float xPixelPositon = PropXPos * RealCamera.GetScreenWidth();
-		float yPixelPositon = PropYPos * RealCamera.GetScreenHeight();
+		float xPixelPositon = PropXPos * Camera.GetScreenWidth();
+		float yPixelPositon = PropYPos * Camera.GetScreenHeight();
 		
 		// Only x and y come from the camera; the object's own z is kept.
 		Vector3 worldPos = RealCamera.ScreenToWorldPoint(new Vector3(xPixelPositon, yPixelPositon, 0));
@@ -256,7 +256,7 @@ public class UIStuff : MonoBehaviour {
     /// </summary>
     static void SetCamera()
     {
-        if (Camera.current == null && RealCamera == null)
+        if (Camera.mainCamera == null && RealCamera == null)
             return;
 
         if (RealCamera == null || (RealCamera != Camera.mainCamera && Camera.mainCamera != null))
@@ -284,8 +284,8 @@ public class UIStuff : MonoBehaviour {
             if (RealCamera == null)
                 return 0;
 
-            // Returns a pixel height from Camera.current, not a world coordinate.
-            return Camera.current.pixelHeight;
+            // Returns a pixel height, not a world coordinate.
+            return RealCamera.pixelHeight;
 		}
 	}
 	public static float CamBottom

@@ -8,8 +8,15 @@ namespace UnityEngine
     {
         [NonSerialized] internal GameObject m_gameObject;
 
-        public GameObject gameObject { get { return m_gameObject; } }
-        public Transform transform { get { return m_gameObject.transform; } }
+        public GameObject gameObject { get { return Alive().m_gameObject; } }
+        public Transform transform { get { return Alive().m_gameObject.transform; } }
+
+        // As Unity, a destroyed component's object can no longer be reached.
+        Component Alive()
+        {
+            if (m_destroyed) throw new InvalidOperationException("The " + GetType().Name + " has been destroyed but is still being accessed.");
+            return this;
+        }
 
         public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
 

@@ -106,8 +106,8 @@ namespace UnityEngine
 
         public float pixelWidth { get { return Screen.width; } }
         public float pixelHeight { get { return Screen.height; } }
-        public float GetScreenWidth() { return Screen.width; }
-        public float GetScreenHeight() { return Screen.height; }
+        public static float GetScreenWidth() { return Screen.width; }
+        public static float GetScreenHeight() { return Screen.height; }
 
         Vector3 HalfView { get { return new Vector3(orthographicSize * pixelWidth / pixelHeight, orthographicSize, 1f); } }
 
