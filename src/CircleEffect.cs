@@ -32,54 +32,52 @@ public class CircleEffect : MonoBehaviour
 			}
 			this.finalFade.localScale = localScale;
 		}
-		float num = this.Radius;
-		while (num < 0f)
+		float angle = this.Radius;
+		while (angle < 0f)
 		{
-			num += 360f;
+			angle += 360f;
 		}
-		while (num > 360f)
+		while (angle > 360f)
 		{
-			num -= 360f;
+			angle -= 360f;
 		}
-		if (num == 360f)
+		if (angle == 360f)
 		{
-			num = 0f;
+			angle = 0f;
 		}
-		Transform transform = base.transform;
-		string name = transform.name;
+		string name = base.transform.name;
 		for (int i = 0; i < this.circleParts.Count; i++)
 		{
-			tk2dSprite tk2dSprite = this.circleParts[i];
-			string name2 = tk2dSprite.name;
-			if (name2 != "finalFade" && name2 != name)
+			tk2dSprite part = this.circleParts[i];
+			string partName = part.name;
+			if (partName != "finalFade" && partName != name)
 			{
-				tk2dSprite.color = this.Color;
+				part.color = this.Color;
 			}
-			else if (name2 == name)
+			else if (partName == name)
 			{
-				tk2dSprite.color = new Color(0f, 0f, 0f, 0f);
+				part.color = new Color(0f, 0f, 0f, 0f);
 			}
 			else
 			{
-				tk2dSprite.color = this.BackgroundColor;
+				part.color = this.BackgroundColor;
 			}
 		}
 		for (int j = 1; j < 5; j++)
 		{
 			this.circleTransforms[j - 1].localRotation = Quaternion.identity;
 		}
-		int num2 = (int)(num / 90f);
-		for (int k = 0; k < num2 + 1; k++)
+		int quarters = (int)(angle / 90f);
+		for (int k = 0; k < quarters + 1; k++)
 		{
-			if (num2 + 1 > 4)
+			if (quarters + 1 > 4)
 			{
 				break;
 			}
-			float num3 = num;
-			num3 -= (float)(k * 90);
-			this.circleTransforms[k].localRotation = Quaternion.AngleAxis(-num3, new Vector3(0f, 0f, 1f));
+			float partAngle = angle - k * 90;
+			this.circleTransforms[k].localRotation = Quaternion.AngleAxis(-partAngle, new Vector3(0f, 0f, 1f));
 		}
-		if (num > 270f)
+		if (angle > 270f)
 		{
 			Vector3 localPosition = this.finalFade.transform.localPosition;
 			localPosition.z = -0.1f;
@@ -87,9 +85,9 @@ public class CircleEffect : MonoBehaviour
 		}
 		else
 		{
-			Vector3 localPosition2 = this.finalFade.transform.localPosition;
-			localPosition2.z = 0.1f;
-			this.finalFade.transform.localPosition = localPosition2;
+			Vector3 localPosition = this.finalFade.transform.localPosition;
+			localPosition.z = 0.1f;
+			this.finalFade.transform.localPosition = localPosition;
 		}
 		this.m_fPreviousRadius = this.Radius;
 	}

@@ -10,11 +10,11 @@ public class MeteorExp : MonoBehaviour
 
 	private void Update()
 	{
-		int num = int.Parse(this.AnimSprite.SpriteName.Substring(3));
-		float num2 = 1f - (float)num / 16f;
-		this.AnimSprite.color = new Color(1f, 1f, 1f, num2);
+		int frame = int.Parse(this.AnimSprite.SpriteName.Substring(3));
+		float alpha = 1f - frame / 16f;
+		this.AnimSprite.color = new Color(1f, 1f, 1f, alpha);
 		this.Flash.color = this.AnimSprite.color;
-		if (num2 == 0f)
+		if (alpha == 0f)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 			return;

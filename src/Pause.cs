@@ -102,7 +102,7 @@ public class Pause : ScreenSync {
 		transform.FindChild("GoalScreen").transform.parent = null;
 		UIStuff.Pause = true;
 	}
-	void OnResume(GameObject fdsf)
+	void OnResume(GameObject o)
 	{
 		transform.FindChild("GoalScreen").GetComponent<GoalScreen>().GoalBoxDestroyed += new GoalScreen.OnGoalBoxDestroyed(GoalRestart);
 		transform.FindChild("GoalScreen").GetComponent<HelperBox>().m_State = HelperBox.HelperState.OUTGOING;

@@ -42,12 +42,12 @@ public class Powerbutton : UIButton
 		}
 		else
 		{
-			Vector3 localScale2 = base.transform.localScale;
-			if (localScale2.x < 0f)
+			Vector3 localScale = base.transform.localScale;
+			if (localScale.x < 0f)
 			{
-				localScale2.x *= -1f;
+				localScale.x *= -1f;
 			}
-			base.transform.localScale = localScale2;
+			base.transform.localScale = localScale;
 		}
 		this.SetPowerIcon();
 		this.SetNumShots();
@@ -60,14 +60,13 @@ public class Powerbutton : UIButton
 		}
 		else
 		{
-			Vector3 position2 = new Vector3(Camera.GetScreenWidth(), 0f, 0f);
-			float x2 = this.MainCam.ScreenToWorldPoint(position2).x;
-			position.x = x2 - this.m_width / 2f;
+			float x = this.MainCam.ScreenToWorldPoint(new Vector3(Camera.GetScreenWidth(), 0f, 0f)).x;
+			position.x = x - this.m_width / 2f;
 		}
 		base.transform.position = position;
-		StaticGameVariables.LaserCoolDown = Interpolation.LinearInterpolate(0.3f, 1.5f, 1f - (float)PlayerPrefs.GetInt(UpgradeBit.UpgradeToSave(UpgradeBit.UpgradeType.LASER)) / 5f);
-		StaticGameVariables.RocketCoolDown = Interpolation.LinearInterpolate(0.3f, 1.5f, (float)PlayerPrefs.GetInt(UpgradeBit.UpgradeToSave(UpgradeBit.UpgradeType.ROCKET_SWARM)) / 4f);
-		StaticGameVariables.BulletTimeCoolDown = Interpolation.LinearInterpolate(0.2f, 0.5f, 1f - (float)PlayerPrefs.GetInt(UpgradeBit.UpgradeToSave(UpgradeBit.UpgradeType.TIME_SLOW_DOWN)) / 4f);
+		StaticGameVariables.LaserCoolDown = Interpolation.LinearInterpolate(0.3f, 1.5f, 1f - PlayerPrefs.GetInt(UpgradeBit.UpgradeToSave(UpgradeBit.UpgradeType.LASER)) / 5f);
+		StaticGameVariables.RocketCoolDown = Interpolation.LinearInterpolate(0.3f, 1.5f, PlayerPrefs.GetInt(UpgradeBit.UpgradeToSave(UpgradeBit.UpgradeType.ROCKET_SWARM)) / 4f);
+		StaticGameVariables.BulletTimeCoolDown = Interpolation.LinearInterpolate(0.2f, 0.5f, 1f - PlayerPrefs.GetInt(UpgradeBit.UpgradeToSave(UpgradeBit.UpgradeType.TIME_SLOW_DOWN)) / 4f);
 	}
 
 	private void Executed()
@@ -220,8 +219,8 @@ public class Powerbutton : UIButton
 			}
 			else
 			{
-				float a2 = Interpolation.LinearMoveTowards(this.CoolDown.Color.a, 1f, 10f);
-				this.CoolDown.Color = new Color(this.CircleColor.r, this.CircleColor.g, this.CircleColor.b, a2);
+				float a = Interpolation.LinearMoveTowards(this.CoolDown.Color.a, 1f, 10f);
+				this.CoolDown.Color = new Color(this.CircleColor.r, this.CircleColor.g, this.CircleColor.b, a);
 			}
 			break;
 		case Powerbutton.PowerType.CLOCK:
@@ -232,8 +231,8 @@ public class Powerbutton : UIButton
 			}
 			else
 			{
-				float a3 = Interpolation.LinearMoveTowards(this.CoolDown.Color.a, 1f, 10f);
-				this.CoolDown.Color = new Color(this.CircleColor.r, this.CircleColor.g, this.CircleColor.b, a3);
+				float a = Interpolation.LinearMoveTowards(this.CoolDown.Color.a, 1f, 10f);
+				this.CoolDown.Color = new Color(this.CircleColor.r, this.CircleColor.g, this.CircleColor.b, a);
 			}
 			break;
 		}

@@ -65,18 +65,17 @@ public class TaskSuccess : MonoBehaviour
 		this.Text.text = ".             " + this.TaskDescription;
 		this.Width = this.Text.GetComponent<Renderer>().bounds.size.x + 0.6f;
 		Vector3 localScale = base.transform.localScale;
-		Vector3 one = Vector3.one;
-		one.x /= localScale.x;
-		this.ScaleBG.transform.localScale = one;
-		float x = this.ScaleBG.GetComponent<MeshRenderer>().bounds.size.x;
-		float width = this.Width;
-		float num = width / x;
-		num /= base.transform.localScale.x;
-		Vector3 localScale2 = this.ScaleBG.transform.localScale;
-		localScale2.x = num;
-		this.ScaleBG.transform.localScale = localScale2;
-		float x2 = this.ScaleBG.GetComponent<MeshRenderer>().bounds.max.x;
-		this.RightBG.transform.position = new Vector3(x2 + this.RightBG.GetComponent<MeshRenderer>().bounds.size.x / 2f - 0.03f, this.RightBG.transform.position.y, this.RightBG.transform.position.z);
+		Vector3 unitScale = Vector3.one;
+		unitScale.x /= localScale.x;
+		this.ScaleBG.transform.localScale = unitScale;
+		float bgWidth = this.ScaleBG.GetComponent<MeshRenderer>().bounds.size.x;
+		float xScale = this.Width / bgWidth;
+		xScale /= base.transform.localScale.x;
+		Vector3 bgScale = this.ScaleBG.transform.localScale;
+		bgScale.x = xScale;
+		this.ScaleBG.transform.localScale = bgScale;
+		float bgRight = this.ScaleBG.GetComponent<MeshRenderer>().bounds.max.x;
+		this.RightBG.transform.position = new Vector3(bgRight + this.RightBG.GetComponent<MeshRenderer>().bounds.size.x / 2f - 0.03f, this.RightBG.transform.position.y, this.RightBG.transform.position.z);
 		Vector3 position = base.transform.position;
 		position.x -= this.ScaleBG.GetComponent<MeshRenderer>().bounds.size.x / 2f + 0.15f;
 		position.z -= 0.01f;
@@ -86,7 +85,7 @@ public class TaskSuccess : MonoBehaviour
 
 	private void SetPosition()
 	{
-		float y = UnityEngine.Camera.main.ScreenToWorldPoint(Vector3.one * (float)UnityEngine.Camera.GetScreenHeight()).y - this.ScaleBG.GetComponent<Renderer>().bounds.size.y * (float)this.MyCount - this.ScaleBG.GetComponent<Renderer>().bounds.size.y;
+		float y = UnityEngine.Camera.main.ScreenToWorldPoint(Vector3.one * UnityEngine.Camera.GetScreenHeight()).y - this.ScaleBG.GetComponent<Renderer>().bounds.size.y * this.MyCount - this.ScaleBG.GetComponent<Renderer>().bounds.size.y;
 		float x = UnityEngine.Camera.main.ScreenToWorldPoint(Vector3.zero).x;
 		base.transform.position = new Vector3(x + this.ScaleBG.GetComponent<MeshRenderer>().bounds.size.x / 2f - this.m_fTimer * this.ScaleBG.GetComponent<MeshRenderer>().bounds.size.x - 1f, y, base.transform.position.z);
 		if (this.IAdEnabled)

@@ -18,10 +18,9 @@ public class TutorialBox : MonoBehaviour
 		base.GetComponent<Swipe>().OnOutTransition += this.Done;
 		if (Application.isPlaying)
 		{
-			float period = base.GetComponent<SwipeScale>().Period;
-			foreach (tk2dSprite tk2dSprite in base.GetComponentsInChildren<tk2dSprite>())
+			foreach (tk2dSprite sprite in base.GetComponentsInChildren<tk2dSprite>())
 			{
-				tk2dSprite.color = new Color(1f, 1f, 1f, 0f);
+				sprite.color = new Color(1f, 1f, 1f, 0f);
 			}
 			foreach (TextMesh textMesh in base.GetComponentsInChildren<TextMesh>())
 			{
@@ -50,15 +49,15 @@ public class TutorialBox : MonoBehaviour
 
 	private void SetHeightWidthStuff()
 	{
-		float num = this.Text.GetComponent<Renderer>().bounds.size.x + 0.8f * base.transform.localScale.x / 8f;
-		float num2 = this.Text.GetComponent<Renderer>().bounds.size.y + 1.3f * base.transform.localScale.y / 8f;
+		float width = this.Text.GetComponent<Renderer>().bounds.size.x + 0.8f * base.transform.localScale.x / 8f;
+		float height = this.Text.GetComponent<Renderer>().bounds.size.y + 1.3f * base.transform.localScale.y / 8f;
 		if (this.Text.GetComponent<Renderer>().bounds.size.x == 0f)
 		{
-			num = 1E-07f;
+			width = 1E-07f;
 		}
 		if (this.Text.GetComponent<Renderer>().bounds.size.y == 0f)
 		{
-			num2 = 1E-07f;
+			height = 1E-07f;
 		}
 		Vector3 localScale = base.transform.localScale;
 		if (localScale.x == 0f)
@@ -69,10 +68,10 @@ public class TutorialBox : MonoBehaviour
 		{
 			localScale.y = 1f;
 		}
-		Vector3 one = Vector3.one;
-		one.x /= localScale.x;
-		one.y /= localScale.y;
-		this.BG.transform.localScale = one;
+		Vector3 unitScale = Vector3.one;
+		unitScale.x /= localScale.x;
+		unitScale.y /= localScale.y;
+		this.BG.transform.localScale = unitScale;
 		float x = this.BG.GetComponent<MeshRenderer>().bounds.size.x;
 		float y = this.BG.GetComponent<MeshRenderer>().bounds.size.y;
 		if (x == 0f)
@@ -83,14 +82,14 @@ public class TutorialBox : MonoBehaviour
 		{
 			y = 1f;
 		}
-		float num3 = num / x;
-		num3 /= localScale.x;
-		float num4 = num2 / y;
-		num4 /= localScale.y;
-		Vector3 localScale2 = this.BG.transform.localScale;
-		localScale2.x = num3;
-		localScale2.y = num4;
-		this.BG.transform.localScale = localScale2;
+		float xScale = width / x;
+		xScale /= localScale.x;
+		float yScale = height / y;
+		yScale /= localScale.y;
+		Vector3 bgScale = this.BG.transform.localScale;
+		bgScale.x = xScale;
+		bgScale.y = yScale;
+		this.BG.transform.localScale = bgScale;
 		if (this.previousScale != base.transform.localScale || this.previousPosition != base.transform.position)
 		{
 			this.previousPosition = base.transform.position;
@@ -105,13 +104,13 @@ public class TutorialBox : MonoBehaviour
 			}
 			else
 			{
-				float x2 = base.transform.localScale.x;
-				if (x2 != 0f)
+				float scaleX = base.transform.localScale.x;
+				if (scaleX != 0f)
 				{
 					this.Exit.gameObject.active = true;
 					Vector3 localPosition = this.Exit.transform.localPosition;
-					localPosition.x = this.BG.GetComponent<MeshRenderer>().bounds.size.x / x2 / 2f * 0.95f;
-					localPosition.y = this.BG.GetComponent<MeshRenderer>().bounds.size.y / 2f / x2 * 0.95f;
+					localPosition.x = this.BG.GetComponent<MeshRenderer>().bounds.size.x / scaleX / 2f * 0.95f;
+					localPosition.y = this.BG.GetComponent<MeshRenderer>().bounds.size.y / 2f / scaleX * 0.95f;
 					localPosition.z = -5f;
 					this.Exit.transform.localPosition = localPosition;
 				}
@@ -130,9 +129,9 @@ public class TutorialBox : MonoBehaviour
 		if (Application.isPlaying)
 		{
 			float period = base.GetComponent<SwipeScale>().Period;
-			foreach (tk2dSprite tk2dSprite in base.GetComponentsInChildren<tk2dSprite>())
+			foreach (tk2dSprite sprite in base.GetComponentsInChildren<tk2dSprite>())
 			{
-				tk2dSprite.color = new Color(1f, 1f, 1f, period);
+				sprite.color = new Color(1f, 1f, 1f, period);
 			}
 			foreach (TextMesh textMesh in base.GetComponentsInChildren<TextMesh>())
 			{

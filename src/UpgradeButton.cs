@@ -41,19 +41,15 @@ public class UpgradeButton : MonoBehaviour
 			position.z = -130.7222f;
 			base.transform.position = position;
 			base.transform.position = Interpolation.MoveTowards(base.transform.position, new Vector3(-8.3f, 11.18157f, -130.7222f), 10f, 0.01f);
-			Vector3 to = new Vector3(13f, 13f, 1f);
-			base.transform.localScale = Interpolation.MoveTowards(base.transform.localScale, to, 10f, 0.01f);
-			Color to2 = new Color(0.8f, 0.8f, 0.8f, 1f);
-			base.GetComponent<tk2dSprite>().color = Interpolation.MoveTowards(base.GetComponent<tk2dSprite>().color, to2, 10f, 0.01f);
+			base.transform.localScale = Interpolation.MoveTowards(base.transform.localScale, new Vector3(13f, 13f, 1f), 10f, 0.01f);
+			base.GetComponent<tk2dSprite>().color = Interpolation.MoveTowards(base.GetComponent<tk2dSprite>().color, new Color(0.8f, 0.8f, 0.8f, 1f), 10f, 0.01f);
 			base.GetComponent<UIButton>().enabled = false;
 		}
 		else if (base.transform.localPosition != this.InitialLocalPosition || base.GetComponent<tk2dSprite>().color != new Color(1f, 1f, 1f, 1f))
 		{
 			base.transform.localPosition = Interpolation.MoveTowards(base.transform.localPosition, this.InitialLocalPosition, 10f, 1f);
-			Vector3 to3 = new Vector3(20f, 20f, 1f);
-			base.transform.localScale = Interpolation.MoveTowards(base.transform.localScale, to3, 10f, 0.01f);
-			Color to4 = new Color(1f, 1f, 1f, 1f);
-			base.GetComponent<tk2dSprite>().color = Interpolation.MoveTowards(base.GetComponent<tk2dSprite>().color, to4, 10f, 0.01f);
+			base.transform.localScale = Interpolation.MoveTowards(base.transform.localScale, new Vector3(20f, 20f, 1f), 10f, 0.01f);
+			base.GetComponent<tk2dSprite>().color = Interpolation.MoveTowards(base.GetComponent<tk2dSprite>().color, new Color(1f, 1f, 1f, 1f), 10f, 0.01f);
 			base.GetComponent<UIButton>().ScaleMultiplier = 1.3f;
 			base.GetComponent<UIButton>().enabled = true;
 		}
