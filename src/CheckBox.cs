@@ -29,8 +29,8 @@ public class CheckBox : MonoBehaviour
 			}
 		}
 		this.Tick.color = Color.white * (this.m_fTimer * 2f);
-		float num = Mathf.Sin(this.m_fTimer * 2f * 3.1415927f) + 1f;
-		this.Tick.transform.localScale = Vector3.one * num;
+		float scale = Mathf.Sin(this.m_fTimer * 2f * Mathf.PI) + 1f;
+		this.Tick.transform.localScale = Vector3.one * scale;
 	}
 
 	public bool Play

@@ -122,7 +122,7 @@ public class PlayerLook : MonoBehaviour
 						RocketNoShootTimer = 0;
 					}
 						
-					fShootTimer -= 0.334f;
+					fShootTimer -= MAX_SHOOT_DELAY;
 					
 					dir.Normalize();
 					Launcher.FireDirection = dir;

@@ -97,6 +97,6 @@ public class Rocket_Script : MonoBehaviour
 		rot1 = Mathf.Atan2(futurePointVector.x, futurePointVector.y);
 		m_Rocket.rigidbody.transform.rotation = new Quaternion(0,0,1,0);
 		
-		m_Rocket.rigidbody.transform.Rotate(new Vector3(0,0,1), -57.29578f * rot1 + 180);
+		m_Rocket.rigidbody.transform.Rotate(new Vector3(0,0,1), -Mathf.Rad2Deg * rot1 + 180);
 	}
 }
