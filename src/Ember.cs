@@ -7,7 +7,7 @@ public class Ember : MonoBehaviour {
 		Dir.x = Random.Range(-3, 3);
 		Dir.y = Random.Range(4, 10);
 		
-		transform.Rotate(new Vector3(0f, 0f, (float)Random.Range(0, 360)));
+		transform.Rotate(new Vector3(0f, 0f, Random.Range(0, 360)));
 		
 		float randomScale = Random.Range(1f, 2f);
 		

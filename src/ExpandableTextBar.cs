@@ -55,7 +55,7 @@ public class ExpandableTextBar : MonoBehaviour {
         BGScale.x /= MyScale.x;
         BG.transform.localScale = BGScale;
 
-        float BGPrimitiveScale = ((Renderer)BG.GetComponent<MeshRenderer>()).bounds.size.x;
+        float BGPrimitiveScale = BG.GetComponent<MeshRenderer>().bounds.size.x;
         if (BGPrimitiveScale == 0)
             BGPrimitiveScale = 1;
 
@@ -73,11 +73,11 @@ public class ExpandableTextBar : MonoBehaviour {
         // Half the background's world width, turned into local units, plus half the cap's bounds
         // puts the cap just outside the right end; the next block mirrors this on the negative
         // side.
-        rightEdgePos.x = ((Renderer)BG.GetComponent<MeshRenderer>()).bounds.size.x/2f/transform.localScale.x + RightEdge.GetBounds().max.x / 2f;
+        rightEdgePos.x = BG.GetComponent<MeshRenderer>().bounds.size.x/2f/transform.localScale.x + RightEdge.GetBounds().max.x / 2f;
         RightEdge.transform.localPosition = rightEdgePos;
 
         rightEdgePos = LeftEdge.transform.localPosition;
-        rightEdgePos.x = -((Renderer)BG.GetComponent<MeshRenderer>()).bounds.size.x/2f /transform.localScale.x - LeftEdge.GetBounds().max.x / 2f;
+        rightEdgePos.x = -BG.GetComponent<MeshRenderer>().bounds.size.x/2f /transform.localScale.x - LeftEdge.GetBounds().max.x / 2f;
         LeftEdge.transform.localPosition = rightEdgePos;
     }
 }

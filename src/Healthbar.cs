@@ -23,7 +23,7 @@ public class Healthbar : MonoBehaviour
         Vector3 TheScale = transform.localScale;
         
         float Val = 
-            ((float)Health)/((float)MaxHealth);
+            Health / MaxHealth;
         
         TheScale.x = Val * BaseScaleX;
         

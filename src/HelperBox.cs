@@ -41,7 +41,7 @@ public class HelperBox : MonoBehaviour
 
         UpdateColor();
 
-        ((UIButton)transform.FindChild("Exit").GetComponent<UIButton>()).OnExecute += new UIButton.Execute(OnQuit);
+        transform.FindChild("Exit").GetComponent<UIButton>().OnExecute += new UIButton.Execute(OnQuit);
     }
 
     protected virtual void UpdateColor()

@@ -14,7 +14,7 @@ public class Powerbar : MonoBehaviour
     {
         if (UIStuff.Pause) return;
 
-        Vector3 scale = ((MeshRenderer)gameObject.GetComponent<MeshRenderer>()).transform.localScale;
+        Vector3 scale = gameObject.GetComponent<MeshRenderer>().transform.localScale;
         if (UpgradeStats.LaserPercent > 0)
         {
         }
@@ -22,7 +22,7 @@ public class Powerbar : MonoBehaviour
         {
             scale.x = 0;
         }
-        ((MeshRenderer)gameObject.GetComponent<MeshRenderer>()).transform.localScale = scale;
+        gameObject.GetComponent<MeshRenderer>().transform.localScale = scale;
         LaserPower = scale.x;
     }
 }

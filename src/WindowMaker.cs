@@ -10,8 +10,8 @@ public class WindowMaker : MonoBehaviour {
     public GameObject Sprite;
 	
     void Start () {
-        float width = ((Renderer)GetComponent<MeshRenderer>()).bounds.size.x;
-        float height = ((Renderer)GetComponent<MeshRenderer>()).bounds.size.y;
+        float width = GetComponent<MeshRenderer>().bounds.size.x;
+        float height = GetComponent<MeshRenderer>().bounds.size.y;
 
         GameObject tempS = Instantiate(Sprite) as GameObject;
         tk2dSprite topLeftS = tempS.GetComponent<tk2dSprite>();
