@@ -22,19 +22,19 @@ public class LoadingGame : MonoBehaviour
 	
 	static LoadingGame()
 	{
-		List<string> thing = new List<string>();
+		List<string> messages = new List<string>();
 		
-		thing.Add("Please consider our sponsors message, \nthey keep the lights on at Ixdalor HQ :)");
+		messages.Add("Please consider our sponsors message, \nthey keep the lights on at Ixdalor HQ :)");
 		
-		thing.Add("This game, made free for you by...");
+		messages.Add("This game, made free for you by...");
 		
-		thing.Add("Thanks for playing Meteor Mania! :D");
+		messages.Add("Thanks for playing Meteor Mania! :D");
 		
-		thing.Add("We worked hard to bring you this game,\nplease consider our sponsors message");
+		messages.Add("We worked hard to bring you this game,\nplease consider our sponsors message");
 		
-		thing.Add("Made free by the good people at...");
+		messages.Add("Made free by the good people at...");
 		
-		SponsorMessages = thing;
+		SponsorMessages = messages;
 	}
 	// Use this for initialization
 	void Start () 

@@ -76,16 +76,16 @@ public class PlayerLook : MonoBehaviour
 			}
 		}
 		
-		bool b = true;
+		bool shootAllowed = true;
 	     if(UIStuff.ObjectClicked() != null)
 		{
 		  if(UIStuff.ObjectClicked().name == "Powerbutton")
-			b = true;
+			shootAllowed = true;
 		  else
-			b = false;
+			shootAllowed = false;
 		}
 		
-		if(Input.GetMouseButtonDown(0) && b)
+		if(Input.GetMouseButtonDown(0) && shootAllowed)
 		{
 			Ray ray = gameCamera.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit = new RaycastHit(); 

@@ -41,10 +41,10 @@ public class TurretLaser : MonoBehaviour {
 				
 				MaxHeight = hitStuff.distance;
 				MaxHeight += 0.002f;
-				UFO Tmp;
-				if ((Tmp = hitStuff.collider.GetComponent<UFO>()) != null)
+				UFO ufo;
+				if ((ufo = hitStuff.collider.GetComponent<UFO>()) != null)
 				{
-					Tmp.LaserHit();
+					ufo.LaserHit();
 				}
 			}	
 			

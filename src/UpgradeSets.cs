@@ -71,10 +71,10 @@ public class UpgradeSets : MonoBehaviour {
         int sizeCount = 0;
         do
         {
-            var thing = Instantiate(baseobj, currentpos, Quaternion.identity) as GameObject;
-            thing.transform.parent = transform.parent;
+            var bar = Instantiate(baseobj, currentpos, Quaternion.identity) as GameObject;
+            bar.transform.parent = transform.parent;
             currentpos.x += currentBarSize;
-            m_Bars.Add(thing.GetComponent<tk2dSprite>());
+            m_Bars.Add(bar.GetComponent<tk2dSprite>());
             numiterations--;
             sizeCount++;
             if (sizeCount >= 6)

@@ -66,8 +66,8 @@ public class Upgrades : ScreenSync {
 	void Update ()
 	{
 		ResetUpgradePositions();
-		var ss = transform.FindChild("darkbg").GetComponent<tk2dSprite>();
-		var c = ss.color;
+		var darkBG = transform.FindChild("darkbg").GetComponent<tk2dSprite>();
+		var c = darkBG.color;
 
 		if(GetComponentInChildren<Swipe>().SwipesState == Swipe.SwipeState.OUTGOING)
 		{
@@ -86,7 +86,7 @@ public class Upgrades : ScreenSync {
 		{
 			c.a = Interpolation.LinearMoveTowards(c.a, 0.8f, 1.8f);
 		}
-		ss.color = c;
+		darkBG.color = c;
 		MineralCount.GetComponent<Numbers>().DisplayNumber = PlayerPrefs.GetInt("Minerals").ToString();
 	}
 	void OnQuitClick(GameObject obj)
