@@ -38,7 +38,7 @@ public class PowerUpTests : WorldTest
         PlayerPrefs.SetInt("MissileShootTutorial", 1);
         digit = Host.Prefab("Digit");
         digit.AddComponent<tk2dSprite>();
-        // The match start (job 4) only shows a mission brief or a countdown; "Go" is given by hand.
+        // The match start only shows a mission brief or a countdown; "Go" is given by hand.
         GameObject brief = Host.Prefab("MissionBrief"), countdown = Host.Prefab("CountDown");
         brief.AddComponent<GoalScreen>();
         brief.active = false;
