@@ -303,8 +303,6 @@ public class Game : ScreenSync
 				
 		StaticGameVariables.TripleRocketShots--;
 
-		float rayMod = -0.15f;
-
 		foreach(GameObject meteor in MeteorScript.m_Meteors)
 		{
 			if(meteor != null && meteor.transform != null)
@@ -331,8 +329,6 @@ public class Game : ScreenSync
 		rs.DelayBeforeChase = 0.05f;
 		dir *= 5000;  
 		rs.SetDirection(dir);
-		
-		rayMod += 0.15f;
 			}
 		}
 	}

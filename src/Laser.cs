@@ -54,9 +54,6 @@ public class Laser : MonoBehaviour
         currentScale.y = ScaleToAchieveHeight(effectiveHeight);
         LaserLight.transform.localScale = currentScale;
 
-        float rot_z = transform.rotation.z;
-        rayDir = new Vector3(Mathf.Sin(rot_z), Mathf.Cos(rot_z));
-        rayDir.Normalize();
         LaserLight.transform.localPosition = Vector3.zero + new Vector3(0, effectiveHeight, 0) / 2;
         LaserLight.transform.rotation = transform.rotation;
     }
